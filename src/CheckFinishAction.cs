@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CheckFinishAction : MonoBehaviour
+{
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

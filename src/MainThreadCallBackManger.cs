@@ -1,0 +1,63 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MainThreadCallBackManger : SingletonMono<MainThreadCallBackManger>
+{
+
+    Queue<System.Action> m_Queue;
+
+    /// <summary>
+    /// Example: five queued callbacks take three frames (2, 2, 1). A null entry still uses one
+    /// slot.
+    /// </summary>
+    private static uint MaxOperationCountPerFrame = 2;
+
+    public void Init()
+    {
+        // Replaces any existing queue, discarding callbacks still pending.
+        m_Queue = new Queue<System.Action>();
+    }
+
+    public bool IsFree(){
+        if(m_Queue==null || m_Queue.Count==0){
+            return true;
+        }
+        return false;
+    }
+
+
+    void Update()
+    {
+        for (int i = 0; i < MaxOperationCountPerFrame; i++)
+        {
+            CheckOperationQueue();
+        }
+    }
+
+    void CheckOperationQueue()
+    {
+        if (m_Queue == null || m_Queue.Count == 0)
+        {
+            return;
+        }
+        System.Action action = m_Queue.Dequeue();
+        if (action != null)
+        {
+            action();
+        }
+    }
+
+    public void AddOperation(System.Action callback)
+    {
+        if (m_Queue == null)
+        {
+            // Created lazily so callbacks can be queued before Init.
+            m_Queue = new Queue<System.Action>();
+        }
+        m_Queue.Enqueue(callback);
+    }
+
+
+
+}

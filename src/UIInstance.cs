@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class UIInstance
+{
+    public string Name;
+    public UIID ID;
+    public bool IsCreate;
+}

@@ -69,7 +69,7 @@ public class BaseView : MonoBehaviour
         }
 
         // Fade needs a CanvasGroup on the same object, or group is null here.
-        if (m_UIAnimation == UIAnimationState.FADE)
+        if (m_UIAnimation == UIAnimationState.Fade)
         {
             ResetPos();
             group.Fade(0, 1, 0.3f);
@@ -102,7 +102,7 @@ public class BaseView : MonoBehaviour
 
         if (isShowCloseAni)
         {
-            if (m_UIAnimation == UIAnimationState.FADE)
+            if (m_UIAnimation == UIAnimationState.Fade)
             {
                 group.Fade(1, 0, 0.5f, () =>
                  {

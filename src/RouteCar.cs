@@ -205,7 +205,7 @@ public class RouteCar : MonoBehaviour
         m_ReceiveScoreCallBack = callback;
     }
 
-    public void ReceiveScore(int score, string id, bool isSuccess, string desc = null)
+    public void ReceiveScore(int score, string id, bool isSuccess = true, string desc = null)
     {
         if (m_ReceiveScoreCallBack != null)
         {

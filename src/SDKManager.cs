@@ -4,6 +4,34 @@ using UnityEngine;
 
 public class SDKManager : MonoBehaviour
 {
+    /// <summary>
+    /// The SDKManager of the scene, set in Awake.
+    /// </summary>
+    public static SDKManager Instance { get; private set; }
+
+    /// <summary>
+    /// Host platform of the SDK: 1 decodes its encoded .ogg files through dClass, 3 is the cocos host
+    /// (mp3 files); set by the scene or the host.
+    /// </summary>
+    public int PlatformType;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    public int GetPlatformType()
+    {
+        return PlatformType;
+    }
 
 #if UNITY_EDITOR == false
     [DllImport("__Internal")]

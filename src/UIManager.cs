@@ -231,13 +231,29 @@ public class UIManager:SingletonMono<UIManager>
     /// 注册控制器
     /// </summary>
     private void RegisterController()
-    { }
+    {
+        foreach (UIID id in Enum.GetValues(typeof(UIID)))
+        {
+            if (id != UIID.None)
+            {
+                controllerDic[id] = new UIController();
+            }
+        }
+    }
 
     /// <summary>
     /// 注册模型
     /// </summary>
     private void RegisterModel()
-    { }
+    {
+        foreach (UIID id in Enum.GetValues(typeof(UIID)))
+        {
+            if (id != UIID.None)
+            {
+                modelDic[id] = new BaseModle();
+            }
+        }
+    }
     public void Init()
     {
         // Newly instantiated views are parented under this object's transform.

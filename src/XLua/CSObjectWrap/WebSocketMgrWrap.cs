@@ -1,5 +1,6 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
 
 
 namespace XLua.CSObjectWrap

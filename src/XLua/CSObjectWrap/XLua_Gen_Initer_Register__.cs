@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using XLua;
+using UnityEngine;
 namespace XLua.CSObjectWrap
 {
     public class XLua_Gen_Initer_Register__

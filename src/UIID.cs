@@ -1,0 +1,11 @@
+/// <summary>
+/// 界面ID
+/// </summary>
+public enum UIID
+{
+    None,
+    Login,
+    Game,
+    SelectMatch,
+    MapEditor,
+}

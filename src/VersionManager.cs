@@ -1,0 +1,6 @@
+/// <summary>
+/// Version manager registered for Lua; nothing calls members of it yet.
+/// </summary>
+public class VersionManager
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 版本文件状态
+/// </summary>
+public enum VersionState
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 注册给 Lua 的组件类型，代码未调用其成员
+/// </summary>
+public class XLuaMonoBehaviour : MonoBehaviour
+{
+}

@@ -92,6 +92,8 @@ return CS.App.I:StartCoroutine(gen)";
         app.AddComponent<ResourcesManager>();
         app.AddComponent<MainThreadCallBackManger>();
         app.AddComponent<DelayTimeexeManager>();
+        app.AddComponent<UIManager>();
+        app.AddComponent<SoundManager>();
 
         // The track: a strip on the checktrack layer, with a line of checktrack on each side for the line camera.
         Make("Track", null, new Vector3(0, -0.5f, 10), "checktrack", new Vector3(2, 1, 30));

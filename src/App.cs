@@ -7,10 +7,25 @@ public class App : SingletonMono<App>
 {
     private void Start()
     {
-        MainThreadCallBackManger callBack = (MainThreadCallBackManger)FindObjectOfType(typeof(MainThreadCallBackManger));
+        MainThreadCallBackManger callBack = FindObjectOfType<MainThreadCallBackManger>();
         if (callBack != null)
         {
             callBack.Init();
+        }
+        ResourcesManager resources = FindObjectOfType<ResourcesManager>();
+        if (resources != null)
+        {
+            resources.Init();
+        }
+        UIManager ui = FindObjectOfType<UIManager>();
+        if (ui != null)
+        {
+            ui.Init();
+        }
+        SoundManager sound = FindObjectOfType<SoundManager>();
+        if (sound != null)
+        {
+            sound.Init();
         }
     }
 }

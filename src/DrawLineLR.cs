@@ -214,7 +214,7 @@ public class DrawLineLR : MonoBehaviour
 
             if (p3 == 0)
             {
-                if (radian == -1)
+                if (p1 < 0)
                 {
                     dir = 2;
                     t2 = 30 * m_L / (m_D * m_V);

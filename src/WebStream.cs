@@ -10,7 +10,10 @@ public class WebStream : MonoBehaviour
 	/// Buffer handed to the download handler; every StartRecord call reuses the same one.
 	/// </summary>
 	byte[] bytes = new byte[90000];
-	private string url = "http://192.168.4.1/";
+	/// <summary>
+	/// The camera's stream address (the device's own address by default).
+	/// </summary>
+	public string url = "http://192.168.4.1/";
     private UnityWebRequest webRequest;
     private float m_nowtime;
     private float m_timerate = 1;

@@ -20,15 +20,17 @@ public class CameraNetManager
 
 
     UDPCMDListenThread mUDPCMDListerThread;
+    UDPListenThread mUDPListenThread;
 
     public void InitCamera()
     {
-        
+        SendHeartBeat(startbuffer[1]);
     }
 
     public void OpenCamera()
     {
         isRunning = true;
+        StartUDPListenThread();
     }
 
     /// <summary>
@@ -42,6 +44,10 @@ public class CameraNetManager
         // them.
         if (msgdic.TryGetValue("JEPGBuffer", out obj))
         {
+            lock (FrameQueue)
+            {
+                FrameQueue.Enqueue((byte[])obj);
+            }
         }
     }
 
@@ -77,6 +83,13 @@ public class CameraNetManager
             mUDPCMDListerThread.setRunning(true);
             mUDPCMDListerThread.Run();
         }
+
+        if (mUDPListenThread == null)
+        {
+            mUDPListenThread = new UDPListenThread(HandlerMsg);
+            mUDPListenThread.setRunning(true);
+            mUDPListenThread.Run();
+        }
     }
 
     private void VideoRunnable()
@@ -84,7 +97,11 @@ public class CameraNetManager
         // When the queue is empty it sleeps 50 ms to avoid spinning a core.
         while (isRunning)
         {
-            byte[] buffer = TakeFrame();
+            byte[] buffer;
+            lock (FrameQueue)
+            {
+                buffer = TakeFrame();
+            }
 
             if (buffer == null)
             {

@@ -47,6 +47,11 @@ public class HeartbeatThread
     /// </summary>
     int ms = 1000;  
 
+    /// <summary>
+    /// The device's address on its own network (a setting).
+    /// </summary>
+    public static string DeviceAddress = "192.168.123.1";
+
     public HeartbeatThread(Action<Dictionary<string, object>> h,byte[] SendBuffer,int sendTime)
     {
         mHandler = h;
@@ -77,8 +82,8 @@ public class HeartbeatThread
     {
         try
         {
-             // Unicast to the device at its fixed address on the device's own network.
-             mSendAddress = new IPEndPoint(IPAddress.Parse("192.168.123.1"), TARGET_UDP_PORT);
+             // Unicast to the device at DeviceAddress.
+             mSendAddress = new IPEndPoint(IPAddress.Parse(DeviceAddress), TARGET_UDP_PORT);
         }
         catch (Exception e)
         {

@@ -72,6 +72,11 @@ public class UDPCMDListenThread
 
     Thread m_udpThread;
 
+    /// <summary>
+    /// The device's address on its own network (a setting).
+    /// </summary>
+    public static string DeviceAddress = "192.168.123.1";
+
     public UDPCMDListenThread(Action<Dictionary<string, object>> h)
     {
         mHandler = h;
@@ -152,7 +157,7 @@ public class UDPCMDListenThread
         try
         {
             mReceiverAddress = new IPEndPoint(IPAddress.Any, SOURCE_UDP_PORT);
-            mSendAddress = new IPEndPoint(IPAddress.Parse("192.168.123.1"), TARGET_UDP_PORT);
+            mSendAddress = new IPEndPoint(IPAddress.Parse(DeviceAddress), TARGET_UDP_PORT);
         }
         catch (Exception e)
         {

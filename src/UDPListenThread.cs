@@ -57,7 +57,7 @@ public class UDPListenThread
     public const int ERRCODE_GET_IMAGE_FAIL = 4;
     public const int ERRCODE_GET_FAIL = 6;
 
-    PacketUtilities uti;
+    PacketUtilities uti = new PacketUtilities();
 
     bool mbConnected;
     /// <summary>
@@ -65,10 +65,7 @@ public class UDPListenThread
     /// </summary>
     int waitTime = 10000;
 
-    /// <summary>
-    /// The constructor is private, so instances come only from inside this class.
-    /// </summary>
-    private UDPListenThread(Action<Dictionary<string, object>> h)
+    public UDPListenThread(Action<Dictionary<string, object>> h)
     {
         mHandler = h;
     }
@@ -140,14 +137,12 @@ public class UDPListenThread
 
            
 
-            // The socket is never bound to this endpoint; ReceiveFrom only fills it with the
-            // sender.
             mReceiverAddress = new IPEndPoint(IPAddress.Any, SOURCE_UDP_PORT);
+            datagramSocket.Bind(mReceiverAddress);
 
             uti = new PacketUtilities();
 
-            // The thread starts before Connect returns, so Send may read mbConnected before Run
-            // sets it.
+            mbConnected = true;
             m_ListenThread = new Thread(Send);
             m_ListenThread.Start();
         } catch (Exception e)
@@ -161,8 +156,6 @@ public class UDPListenThread
     public void Run()
     {
         eflag = false;
-        // uti must be set before this line, so Connect has to have run once already, or this
-        // throws.
         uti.setType(type);
         ImageCount = 0;
         mbConnected = Connect();
@@ -180,10 +173,7 @@ public class UDPListenThread
         {
             try
             {
-                datagramSocket.ReceiveFrom(buffer, ref mReceiverAddress);
-                // This is the array size, always 1460, not the number of bytes received, so the
-                // else branch below never runs.
-                length = buffer.Length;
+                length = datagramSocket.ReceiveFrom(buffer, ref mReceiverAddress);
                 if (length > 0)
                 {
                     eflag = false;

@@ -46,9 +46,11 @@ public class UDPSendThread {
     Thread m_SendThread;
 
     /// <summary>
-    /// The constructor is private, so instances come only from inside this class.
+    /// The broadcast address of the device's network (a setting).
     /// </summary>
-    private UDPSendThread(Action<Dictionary<string, object> > h,byte[] SendBuffer,int sendTime)
+    public static string BroadcastAddress = "192.168.123.255";
+
+    public UDPSendThread(Action<Dictionary<string, object> > h,byte[] SendBuffer,int sendTime)
     {
         mHandler = h;
         buffer = new byte[SendBuffer.Length];
@@ -91,7 +93,7 @@ public class UDPSendThread {
     {
         try
         {
-            mSendAddress = new IPEndPoint(IPAddress.Parse("192.168.123.255"), TARGET_UDP_PORT);
+            mSendAddress = new IPEndPoint(IPAddress.Parse(BroadcastAddress), TARGET_UDP_PORT);
 
             datagramSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             datagramSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);

@@ -168,7 +168,7 @@ public class ScoringTests
         Drive(0);
         Assert.Equal(new[] { "100 61 False" }, m_Scores);
 
-        Drive(-5, 10.5f, 0);
+        Drive(-5, 10.5f);
         Assert.True(zone.GreenObj.activeSelf && !zone.RedObj.activeSelf);
         m_Plt.Reset();
         m_Plt.BeginCalcTime();
@@ -185,14 +185,12 @@ public class ScoringTests
         zone.m_Door = new GameObject("door");
         var door = zone.m_Door.AddComponent<MeshCollider>();
         var anim = new GameObject("anim");
-        anim.SetActive(false);
         var action = anim.AddComponent<AnimationAction>();
         var animation = anim.AddComponent<Animation>();
         animation.playAutomatically = false;
         animation.clip = new AnimationClip { name = "open" };
         animation.clip.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0, 0, 1, 2));
         typeof(AnimationAction).GetField("m_Animation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(action, animation);
-        anim.SetActive(true);
         zone.m_FinishAction = action;
         m_Plt.BeginCalcTime();
         UnityHost.RunSeconds(1);

@@ -28,12 +28,11 @@ public static class AnimationUtil
     }
 
     /// <summary>
-    /// 透明度从 from 渐变到 to，结束时回调
+    /// 透明度从 from 渐变到 to（延迟 delay 后开始时才设为 from），结束时回调
     /// </summary>
     public static Tweener Fade(this CanvasGroup group, float from, float to, float duration, Action onComplete = null, float delay = 0)
     {
-        group.alpha = from;
-        Tweener tw = group.DOFade(to, duration);
+        Tweener tw = DOTween.To(() => from, a => group.alpha = a, to, duration).SetTarget(group);
         tw.SetDelay(delay).SetEase(Ease.Linear);
         if (onComplete != null)
         {

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class SerializeLangScript : MonoBehaviour
 {
-    public const string LangBundle = "data";
-    public const string LangAsset = "lang.txt";
+    const string LangBundle = "data";
+    const string LangAsset = "lang.txt";
 
     public string LastLangSetting;
     public List<LangClass> Langls = new List<LangClass>();

@@ -10,14 +10,15 @@ using UnityEngine.UI;
 [Serializable]
 public class SerilizeInfo
 {
-    public List<SInfoObject> InfoList = new List<SInfoObject>();
+    [SerializeField]
+    private List<SInfoObject> m_InfoList = new List<SInfoObject>();
 
     /// <summary>
     /// 记录每个组件当前引用的资源名称、类型与 Sprite 数据
     /// </summary>
     public void Serilize()
     {
-        foreach (SInfoObject info in InfoList)
+        foreach (SInfoObject info in m_InfoList)
         {
             Image image = info.Object as Image;
             if (image != null && image.sprite != null)
@@ -45,7 +46,7 @@ public class SerilizeInfo
     /// </summary>
     public void ClearAsset()
     {
-        foreach (SInfoObject info in InfoList)
+        foreach (SInfoObject info in m_InfoList)
         {
             SetAsset(info, null);
         }
@@ -64,7 +65,7 @@ public class SerilizeInfo
                 cb();
             }
         };
-        foreach (SInfoObject info in InfoList)
+        foreach (SInfoObject info in m_InfoList)
         {
             if (info.Object == null || string.IsNullOrEmpty(info.AssetName))
             {
@@ -86,7 +87,7 @@ public class SerilizeInfo
     /// </summary>
     public void UnloadSerizeInfoAsset_Single(UnityEngine.Object asset)
     {
-        foreach (SInfoObject info in InfoList)
+        foreach (SInfoObject info in m_InfoList)
         {
             UnityEngine.Object now = GetAsset(info);
             Sprite sp = now as Sprite;
@@ -102,7 +103,7 @@ public class SerilizeInfo
     /// </summary>
     public void UnLoadSerizeInfoAsset()
     {
-        foreach (SInfoObject info in InfoList)
+        foreach (SInfoObject info in m_InfoList)
         {
             Unload(info);
         }

@@ -1,6 +1,7 @@
 // Stand-in for DOTween (DG.Tweening): tweens that the Unity stand-in's loop advances through UnityHost.TweenUpdate.
 using System;
 using System.Collections.Generic;
+using DG.Tweening.Core;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -122,6 +123,16 @@ namespace DG.Tweening
             return n;
         }
 
+        /// <summary>Tweens a float from what getter gives when the tween starts (after its delay) to endValue.</summary>
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        {
+            return new Tweener(null, duration, () =>
+            {
+                float from = getter();
+                return p => setter(from + (endValue - from) * p);
+            });
+        }
+
         internal static float Evaluate(Ease ease, float t)
         {
             switch (ease)
@@ -137,6 +148,8 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetId<T>(this T t, object id) where T : Tween { t.m_Id = id; return t; }
+
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.m_Target = target; return t; }
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.m_Ease = ease; return t; }
 
@@ -222,4 +235,10 @@ namespace DG.Tweening
             return DOTween.Kill(target, complete);
         }
     }
+}
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
 }

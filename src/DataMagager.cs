@@ -19,7 +19,7 @@ public class DataMagager : Singleton<DataMagager>
     /// <summary>
     /// data stays default(T) unless Load runs the callback before returning.
     /// </summary>
-    T GetData<T>(string path, string name)
+    public T GetData<T>(string path, string name)
     {
         T data = default(T);
         ResourcesManager.I.Load(path, name, (object _data) =>

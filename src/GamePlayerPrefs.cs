@@ -18,7 +18,10 @@ public static class GamePlayerPrefs
     {
         string res = GetString(key, defaultValue.ToString());
         int value = defaultValue;
-        int.TryParse(res, out value);
+        if (!int.TryParse(res, out value))
+        {
+            value = defaultValue;
+        }
         return value;
     }
 
@@ -31,7 +34,10 @@ public static class GamePlayerPrefs
     {
         string res = GetString(key, defaultValue.ToString());
         float value = defaultValue;
-        float.TryParse(res, out value);
+        if (!float.TryParse(res, out value))
+        {
+            value = defaultValue;
+        }
         return value;
     }
 

@@ -20,9 +20,9 @@ public partial class SoundManager : MonoBehaviour
 			SetBgmVolume(1);
 		});
 		// notvip = mp3解码，就是dll文件编码后解码的mp3，sdk使用
-		if (SdkManager.Instance != null)
+		if (SDKManager.Instance != null)
 		{
-			int pType = SdkManager.Instance.GetPlatformType();
+			int pType = SDKManager.Instance.GetPlatformType();
 
 			if (pType == 3)//只有cocos平台走的是mp3解码
 			{
@@ -212,7 +212,7 @@ public partial class SoundManager : MonoBehaviour
 		AudioClip value;
 		SoundList.TryGetValue (_name_path, out value);
 		if (value == null) {
-			AudioClip nowClip = LoadManager.GetInstance().LoadAbResSync<AudioClip> ("audio" , _name_path);
+			AudioClip nowClip = ResourcesManager.I.LoadAbResSync<AudioClip> ("audio" , _name_path);
 			SoundList [_name_path] = nowClip;
 			return nowClip;
 		}
@@ -269,7 +269,7 @@ public partial class SoundManager : MonoBehaviour
 	{
 	    //卸载音效
 	    UnloadSound();
-	    DirectoryInfo direction = new DirectoryInfo(LoadManager.GetInstance().ResLocalPath+"/Audio/");
+	    DirectoryInfo direction = new DirectoryInfo(ResourcesManager.I.ResLocalPath+"/Audio/");
 	    //搜索文件包括子文件夹的文件
 	    FileInfo[] files = direction.GetFiles("*", SearchOption.AllDirectories);
 
@@ -281,7 +281,7 @@ public partial class SoundManager : MonoBehaviour
 	            string[] _path = file.FullName.Split(new string[]{"Audio"},System.StringSplitOptions.None);
 	            AudioClip ReAudioClip = null;
 	            
-	            if (SdkManager.Instance != null && SdkManager.Instance.GetPlatformType() == 1 && file.Name.EndsWith(".ogg"))
+	            if (SDKManager.Instance != null && SDKManager.Instance.GetPlatformType() == 1 && file.Name.EndsWith(".ogg"))
 	            {
 	                ReAudioClip = AudioDecode(file.Name,_path[1].Substring(1));
 	            }
@@ -323,12 +323,12 @@ public partial class SoundManager : MonoBehaviour
 	public IEnumerator GetAllAudio(string _name, string path_post, bool IsNeedAb = true)
 	{
 		AudioClip nowClip;
-		if (IsNeedAb && SdkManager.Instance.GetPlatformType()!=3) {
-			nowClip = LoadManager.GetInstance ().LoadAbResSync<AudioClip> ("audio", _name);
+		if (IsNeedAb && SDKManager.Instance.GetPlatformType()!=3) {
+			nowClip = ResourcesManager.I.LoadAbResSync<AudioClip> ("audio", _name);
 
 		} else {
-		    Debug.LogError("--------音效路径"+LoadManager.GetInstance().ResSyncPath+"audio/"+path_post+_name);
-		    fileName="file:///" + Unith5.FormatPath(LoadManager.GetInstance().ResSyncPath + "audio/" + path_post + _name);
+		    Debug.LogError("--------音效路径"+ResourcesManager.I.ResSyncPath+"audio/"+path_post+_name);
+		    fileName="file:///" + Unith5.FormatPath(ResourcesManager.I.ResSyncPath + "audio/" + path_post + _name);
 			
 		    WWW www_ogg = new WWW (fileName);
 			
@@ -425,7 +425,7 @@ public partial class SoundManager : MonoBehaviour
                 _callback(clip);
             }
         }
-	    else if (SdkManager.Instance != null && SdkManager.Instance.GetPlatformType() == 1 && path_post.EndsWith(".ogg"))
+	    else if (SDKManager.Instance != null && SDKManager.Instance.GetPlatformType() == 1 && path_post.EndsWith(".ogg"))
 	    {
 	        AudioClip audioClip = AudioDecode(path_post.Substring(path_post.LastIndexOf("/") + 1), path_post);
 	        if (audioClip!=null)
@@ -440,9 +440,9 @@ public partial class SoundManager : MonoBehaviour
 	    else
 	    {
 	        string assLoadPath;
-	        if (SdkManager.Instance!=null&&SdkManager.Instance.GetPlatformType()!=3)
+	        if (SDKManager.Instance!=null&&SDKManager.Instance.GetPlatformType()!=3)
 	        { 
-	            assLoadPath="file://"+Unith5.FormatPath(LoadManager.GetInstance().ResSyncPath + "audio/"+ path_post); 
+	            assLoadPath="file://"+Unith5.FormatPath(ResourcesManager.I.ResSyncPath + "audio/"+ path_post); 
 	        }
 	        else
 	        { 

@@ -330,7 +330,7 @@ public class ResourceTests
     {
         Fresh();
         var sdk = Add<SDKManager>("SDK");
-        Assert.Same(sdk, SdkManager.Instance);
+        Assert.Same(sdk, SDKManager.Instance);
         using (var env = new XLua.LuaEnv())
         {
             env.Global.Set("sdk", sdk);

@@ -85,6 +85,7 @@ namespace UnityEngine
             GUI.Reset();
             Resources.Clear();
             AssetBundle.Clear();
+            Screen.SetResolution(1920, 1080, false);
         }
 
         /// <summary>Sends OnApplicationQuit to every MonoBehaviour and saves PlayerPrefs.</summary>

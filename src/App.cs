@@ -7,11 +7,6 @@ public class App : SingletonMono<App>
 {
     private void Start()
     {
-        MainThreadCallBackManger callBack = FindObjectOfType<MainThreadCallBackManger>();
-        if (callBack != null)
-        {
-            callBack.Init();
-        }
         ResourcesManager resources = FindObjectOfType<ResourcesManager>();
         if (resources != null)
         {

@@ -32,15 +32,6 @@ public class DispatchManager
         list.Add(listener);
     }
 
-    public void RemoveEventListener(string eventName, Action<object> listener)
-    {
-        List<Action<object>> list;
-        if (m_Listeners.TryGetValue(eventName, out list))
-        {
-            list.Remove(listener);
-        }
-    }
-
     /// <summary>
     /// Calls every listener of eventName with data.
     /// </summary>

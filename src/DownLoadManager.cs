@@ -1,5 +1,5 @@
 /// <summary>
-/// Download manager registered for Lua; nothing calls members of it yet.
+/// Download manager, a type registered for Lua.
 /// </summary>
 public class DownLoadManager
 {

@@ -2,6 +2,8 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Diagnostics;
+using System.Collections;
+using System.Threading.Tasks;
 
 public class FFmpegMgr : SingletonMono<FFmpegMgr>
 {
@@ -28,5 +30,25 @@ public class FFmpegMgr : SingletonMono<FFmpegMgr>
         Process process = new Process();
         process.StartInfo.FileName = exeFile;
         process.StartInfo.Arguments =string.Empty;
+        process.StartInfo.UseShellExecute = false;
+        process.StartInfo.RedirectStandardOutput = true;
+        process.StartInfo.RedirectStandardError = true;
+        process.Start();
+        StartCoroutine(WaitExeExit(process, process.StandardOutput.ReadToEndAsync(), process.StandardError.ReadToEndAsync(), exeCallback));
+    }
+
+    /// <summary>
+    /// Waits frame by frame until the program has ended and its output is read, then calls back with its exit code and output.
+    /// </summary>
+    IEnumerator WaitExeExit(Process process, Task<string> output, Task<string> error, System.Action<int, string> exeCallback)
+    {
+        while (!process.HasExited || !output.IsCompleted || !error.IsCompleted)
+        {
+            yield return null;
+        }
+        if (exeCallback != null)
+        {
+            exeCallback(process.ExitCode, output.Result + error.Result);
+        }
     }
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Message hub registered for Lua; nothing calls members of it yet.
+/// Message hub, a type registered for Lua.
 /// </summary>
 public class MessageCenter
 {

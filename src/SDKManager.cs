@@ -10,8 +10,7 @@ public class SDKManager : MonoBehaviour
     public static SDKManager Instance { get; private set; }
 
     /// <summary>
-    /// Host platform of the SDK: 1 decodes its encoded .ogg files through dClass, 3 is the cocos host
-    /// (mp3 files); set by the scene or the host.
+    /// Host platform of the SDK, answered by GetPlatformType; set by the scene or the host.
     /// </summary>
     public int PlatformType;
 

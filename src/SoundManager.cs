@@ -200,10 +200,12 @@ public partial class SoundManager : MonoBehaviour
 	//搜集到公共数组中
 	public void CollectSound(string name, AudioClip clip)
 	{
+		SoundList[name] = clip;
 	}
 	//删除音效
 	public void DeleteSound(string name, AudioClip clip)
 	{
+		SoundList.Remove(name);
 	}
 	//通过音效路径获取其AudioClip
 	public AudioClip GetSoundWithAb(string _name_path)

@@ -1,5 +1,5 @@
 /// <summary>
-/// Version manager registered for Lua; nothing calls members of it yet.
+/// Version manager, a type registered for Lua.
 /// </summary>
 public class VersionManager
 {

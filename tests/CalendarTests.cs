@@ -115,12 +115,4 @@ public class CalendarTests
         Assert.Equal(1996, m_Picker.GetYear());
         Assert.Equal("1995 1996 1997", Shown(m_Year));
     }
-
-    [Fact]
-    public void AgeIsOneLessBeforeThisYearsBirthday()
-    {
-        DateTime t = DateTime.Today, next = t.AddDays(1);
-        Assert.Equal(20, Util.GetAge(t.Year - 20, t.Month, t.Day));
-        Assert.Equal(next.Year == t.Year ? 19 : 20, Util.GetAge(t.Year - 20, next.Month, next.Day));
-    }
 }

@@ -39,13 +39,13 @@ public class CarTests
         return Obj(name, pos, parent.transform).AddComponent<T>();
     }
 
-    /// <summary>Fresh scene with a main camera and a car: AI sensors, five gray sensors 3 behind (x -2..2), one forward sensor.</summary>
+    /// <summary>Fresh scene with a main camera and a car (its collider on the child Body): AI sensors, five gray sensors 3 behind (x -2..2), one forward sensor.</summary>
     static RouteCar Car(Vector3 pos, float fDis = 5, float gDis = 5)
     {
         UnityHost.Reset();
         GameObject go = Obj("car", pos, null, "car");
         go.SetActive(false);
-        go.AddComponent<BoxCollider>();
+        Obj("Body", Vector3.zero, go.transform, "car").AddComponent<BoxCollider>();
         go.AddComponent<Rigidbody>();
         var car = go.AddComponent<RouteCar>();
         car.FDis = fDis;

@@ -64,12 +64,13 @@ return CS.App.I:StartCoroutine(it)";
 
     [Theory]
     // Load overloads by count and types (isNet reads under ResSyncPath), bytes as a Lua string, property, statics,
-    // enum casts, wrap errors, a Lua function as Action<int> fed by the loop, a string[] indexed from 0.
+    // a Lua table as a List<string>, enum casts, wrap errors, a Lua function as Action<int> fed by the loop, a string[] indexed from 0.
     [InlineData("rm:Load('d', 'f.bin', function(b) r = #b .. ':' .. b:byte(2) end, CS.AssetType.File)", "r", "3:200")]
     [InlineData("rm:Load('d', 'f.txt', function(t) r = t end, CS.AssetType.Data, true)", "r", "net")]
     [InlineData("r = select(2, pcall(rm.Load, rm, 'd', 5, nil, 1))", "r", "invalid arguments to ResourcesManager.Load!")]
     [InlineData("zone.Speed = zone.Speed + 5", "zone.Speed", "12")]
-    [InlineData("r = CS.System.Math.Max(3, 7) + CS.System.Math.Min(3, 7)", "r .. string.format(' %.4f', CS.System.Math.PI)", "10 3.1416")]
+    [InlineData("r = CS.System.Math.Max(2.5, 1.5) .. ' ' .. CS.System.Math.Max(-3, -7) .. ' ' .. CS.System.Math.Min(300, 400)", "r .. string.format(' %.4f', CS.System.Math.PI)", "2.5 -3 300 3.1416")]
+    [InlineData("local d = CS.UnityEngine.GameObject('d'):AddComponent(typeof(CS.UnityEngine.UI.Dropdown)) d:AddOptions({'a', 'b'}) r = d.options.Count .. d.options[1].text", "r", "2b")]
     [InlineData("r = CS.UIID.__CastFrom(2) == CS.UIID.Game and CS.UIID.__CastFrom('Login')", "r", "Login")]
     [InlineData("r = select(2, pcall(CS.UIID.__CastFrom, 'Nope'))", "r", "invalid string for UIID!")]
     [InlineData("r = '' plt:SetNowTimeCallBack(function(s) r = r .. s end) plt:BeginCalcTime()", "r", "012")]

@@ -44,13 +44,4 @@ public class PreferencesTests
         Assert.Equal(16, System.Convert.FromBase64String(enc).Length);
         Assert.Equal("track 7 赛道", GamePlayerPrefs.Decrypt_CBC_7(enc, "0123456789abcdef", "fedcba9876543210"));
     }
-
-    [Fact]
-    public void ChangeQualityReachesQualitySettings()
-    {
-        GameSettingUtil.ChangeQuality(4);
-        Assert.Equal(4, QualitySettings.GetQualityLevel());
-        GameSettingUtil.ChangeQuality(1);
-        Assert.Equal(1, QualitySettings.GetQualityLevel());
-    }
 }

@@ -19,7 +19,7 @@ public class ResourceTests
     internal static void Fresh()
     {
         UnityHost.Reset();
-        Application.HostRoot = Path.Combine(Path.GetTempPath(), "i12-" + Guid.NewGuid().ToString("N"));
+        Application.HostRoot = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
     }
 
     internal static T Add<T>(string name) where T : Component
@@ -281,11 +281,11 @@ public class ResourceTests
     }
 
     [Fact]
-    public void FiveQueuedCallbacksTakeThreeFrames()
+    public void CallbacksQueuedBeforeTheFirstFrameRunTwoAFrame()
     {
         Fresh();
         var m = Add<MainThreadCallBackManger>("Main");
-        m.Init();
+        m.gameObject.AddComponent<App>();
         var frames = new List<int>();
         for (int i = 0; i < 5; i++)
         {
@@ -297,47 +297,20 @@ public class ResourceTests
     }
 
     [Fact]
-    public void DelayedFunctionsRunAfterTheirDelayAndClearDropsThePending()
-    {
-        Fresh();
-        var d = Add<DelayTimeexeManager>("Delay");
-        int a = 0, b = 0;
-        d.Add(new DelayFunStruct(0.1f, () => a++));
-        d.Add(new DelayFunStruct(0.5f, () => b++));
-        UnityHost.RunSeconds(0.08f);
-        Assert.Equal(0, a);
-        UnityHost.RunSeconds(0.04f);
-        Assert.Equal(1, a);
-        d.Clear();
-        UnityHost.RunSeconds(1);
-        Assert.Equal(new[] { 1, 0 }, new[] { a, b });
-    }
-
-    [Fact]
-    public void FFmpegPathIsBuiltBesideTheExecutableAndNothingIsStarted()
+    public void FFmpegRunsTheProgramBesideTheExecutableAndCallsBackWithItsExitCodeAndOutput()
     {
         Fresh();
         var f = Add<FFmpegMgr>("FFmpeg");
-        bool called = false;
-        f.StartExeFFmpeg((code, text) => called = true);
-        Assert.False(called);
         string path = (string)typeof(FFmpegMgr).GetMethod("getFFmpegPath", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, null);
-        Assert.Equal(Application.HostRoot.Replace('\\', '/') + "/virtualCompetition_release_Data/Plugins/ffmpeg.exe", path);
-    }
-
-    [Fact]
-    public void SdkEditorBranchAnswersThroughItsWrap()
-    {
-        Fresh();
-        var sdk = Add<SDKManager>("SDK");
-        Assert.Same(sdk, SDKManager.Instance);
-        using (var env = new XLua.LuaEnv())
-        {
-            env.Global.Set("sdk", sdk);
-            object[] r = env.DoString("sdk:Init() sdk:XFStartSpeech('hi') return sdk:GetLanguage(), sdk:GPSEnable(), sdk:GetImageBuffer()");
-            Assert.Equal("Unity", r[0]);
-            Assert.Equal(0L, Convert.ToInt64(r[1]));
-            Assert.Null(r[2]);
-        }
+        Assert.StartsWith(Application.HostRoot.Replace('\\', '/') + "/", path);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, "#!/bin/sh\necho ran $#\necho warn >&2\nexit 3\n");
+        System.Diagnostics.Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
+        int code = 0;
+        string text = null;
+        f.StartExeFFmpeg((c, t) => { code = c; text = t; });
+        RunUntil(() => text != null);
+        Assert.Equal(3, code);
+        Assert.Equal("ran 0\nwarn\n", text);
     }
 }

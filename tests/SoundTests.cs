@@ -119,6 +119,33 @@ public class SoundTests
     }
 
     [Fact]
+    public void PreloadedClipsPlayFromMemoryUntilDeleted()
+    {
+        SoundManager snd = Scene();
+        var list = (System.Collections.IDictionary)typeof(SoundManager).GetField("SoundList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(snd);
+        string cwd = Environment.CurrentDirectory;
+        Directory.CreateDirectory(Application.HostRoot + "/Assets/Res/Sound");
+        File.WriteAllBytes(Application.HostRoot + "/Assets/Res/Sound/pre.mp3", new byte[] { 1, 2, 3 });
+        Environment.CurrentDirectory = Application.HostRoot;
+        try
+        {
+            snd.PreLoadSound();
+            ResourceTests.RunUntil(() => list.Contains("pre"));
+        }
+        finally
+        {
+            Environment.CurrentDirectory = cwd;
+        }
+        File.Delete(Application.HostRoot + "/Assets/Res/Sound/pre.mp3");
+        snd.PlaySound("pre");
+        ResourceTests.RunUntil(() => snd.SoundSource != null);
+        Assert.Same(list["pre"], snd.SoundSource.clip);
+        snd.DeleteSound("pre", snd.SoundSource.clip);
+        Assert.Empty(list);
+        ResourceTests.Errors(() => snd.PlaySound("pre"), "Load clip [pre]");
+    }
+
+    [Fact]
     public void AMissingFileTakesTheErrorPath()
     {
         SoundManager snd = Scene();

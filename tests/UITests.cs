@@ -8,41 +8,14 @@ using Xunit;
 
 public class UITests
 {
-    static T Make<T>() where T : Component
-    {
-        return new GameObject(typeof(T).Name).AddComponent<T>();
-    }
-
-    /// <summary>Sets a private serialized field, as the Inspector would.</summary>
-    static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
-    }
-
-    static string CaptureErrors(Action action)
-    {
-        TextWriter old = Console.Error;
-        var sw = new StringWriter();
-        Console.SetError(sw);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetError(old);
-        }
-        return sw.ToString();
-    }
-
     /// <summary>A UIManager after Init, and view prefabs (BaseView + CanvasGroup) in the bundle "ui"; each view's RawImage gets the texture "bg" through its SerilizeInfo.</summary>
     static UIManager MakeUI(params string[] views)
     {
         UnityHost.Reset();
         var bundle = new AssetBundle("ui");
-        AssetBundle.AddBundle(Make<ResourcesManager>().ResLocalPath + "/ui", bundle);
+        AssetBundle.AddBundle(ResourceTests.Add<ResourcesManager>("ResourcesManager").ResLocalPath + "/ui", bundle);
         bundle.AddAsset("bg", new Texture2D(4, 4));
-        UIManager ui = Make<UIManager>();
+        UIManager ui = ResourceTests.Add<UIManager>("UIManager");
         ui.Init();
         foreach (string name in views)
         {
@@ -50,7 +23,7 @@ public class UITests
             go.AddComponent<CanvasGroup>();
             var info = new SInfoObject { Object = go.AddComponent<RawImage>(), BundleName = "ui", AssetName = "bg", Type = AssetType.Texture };
             var serilize = new SerilizeInfo();
-            SetField(serilize, "m_InfoList", new System.Collections.Generic.List<SInfoObject> { info });
+            WidgetTests.SetField(serilize, "m_InfoList", new System.Collections.Generic.List<SInfoObject> { info });
             go.AddComponent<BaseView>().SerilizeInfo = serilize;
             go.transform.localPosition = new Vector3(1, 2, 0);
             bundle.AddAsset(name, go);
@@ -108,7 +81,7 @@ public class UITests
     {
         UIManager ui = MakeUI("LoginView");
         bool called = false;
-        string log = CaptureErrors(() =>
+        string log = ResourceTests.Errors(() =>
         {
             ui.OpenViewAsync(UIID.None, "ui", "LoginView", c => called = true);
             UnityHost.Run(3);
@@ -147,7 +120,7 @@ public class UITests
     {
         UIManager ui = MakeUI("LoginView");
         BaseView view = Open(ui, UIID.Login, "LoginView");
-        SetField(view, "m_UIAnimation", UIAnimationState.Move);
+        WidgetTests.SetField(view, "m_UIAnimation", UIAnimationState.Move);
         ui.CloseView(UIID.Login);
         UnityHost.RunSeconds(0.25f);
         Assert.InRange(view.transform.localPosition.y, 300f, 500f);
@@ -164,13 +137,13 @@ public class UITests
     public void LanguageRefreshFillsTextsInTheNamedLanguage()
     {
         UnityHost.Reset();
-        string dir = Path.Combine(Make<ResourcesManager>().ResLocalPath, "data");
+        string dir = Path.Combine(ResourceTests.Add<ResourcesManager>("ResourcesManager").ResLocalPath, "data");
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "lang.txt"), "Key\ten\tzh\nstart\tStart\t开始\nquit\tQuit\t退出\n");
-        SerializeLangScript lang = Make<SerializeLangScript>();
+        SerializeLangScript lang = ResourceTests.Add<SerializeLangScript>("SerializeLangScript");
         foreach (string key in new[] { "start", "quit" })
         {
-            lang.Langls.Add(new LangClass { Key = key, Text = Make<Text>() });
+            lang.Langls.Add(new LangClass { Key = key, Text = ResourceTests.Add<Text>("Text") });
         }
         lang.LastLangSetting = "en";
         lang.RefreshLocalLangText();
@@ -181,7 +154,7 @@ public class UITests
         Assert.Equal("开始", lang.Langls[0].Text.text);
         Assert.Equal("退出", lang.Langls[1].Text.text);
         lang.LastLangSetting = "fr";
-        Assert.Contains("fr", CaptureErrors(lang.RefreshLocalLangText));
+        Assert.Contains("fr", ResourceTests.Errors(lang.RefreshLocalLangText));
         Assert.Equal("退出", lang.Langls[1].Text.text);
     }
 
@@ -194,18 +167,18 @@ public class UITests
         go.SetActive(false);
         VideoPlayerManager m = go.AddComponent<VideoPlayerManager>();
         m.Player = go.AddComponent<VideoPlayer>();
-        m.VideoRawImage = Make<RawImage>();
-        m.VideoRect = Make<RectTransform>();
-        m.SButton = Make<SButtonUGUI>();
-        m.PlayButton = Make<SButtonUGUI>();
-        m.PauseButton = Make<SButtonUGUI>();
-        m.PlayImg = Make<Image>();
-        m.PauseImg = Make<Image>();
+        m.VideoRawImage = ResourceTests.Add<RawImage>("RawImage");
+        m.VideoRect = ResourceTests.Add<RectTransform>("RectTransform");
+        m.SButton = ResourceTests.Add<SButtonUGUI>("SButtonUGUI");
+        m.PlayButton = ResourceTests.Add<SButtonUGUI>("SButtonUGUI");
+        m.PauseButton = ResourceTests.Add<SButtonUGUI>("SButtonUGUI");
+        m.PlayImg = ResourceTests.Add<Image>("Image");
+        m.PauseImg = ResourceTests.Add<Image>("Image");
         m.LoadingTr = new GameObject("Loading").transform;
-        m.UICGroup = Make<CanvasGroup>();
-        m.TimeSlider = Make<UGUISlider>();
-        m.NowTimeText = Make<Text>();
-        m.EndTimeText = Make<Text>();
+        m.UICGroup = ResourceTests.Add<CanvasGroup>("CanvasGroup");
+        m.TimeSlider = ResourceTests.Add<UGUISlider>("UGUISlider");
+        m.NowTimeText = ResourceTests.Add<Text>("Text");
+        m.EndTimeText = ResourceTests.Add<Text>("Text");
         go.SetActive(true);
         m.PlayVideoWithURL(loaded, playing, error, url);
         return m;
@@ -280,7 +253,7 @@ public class UITests
     {
         string error = null;
         VideoPlayerManager m = PlayVideo(null, null, e => error = e, "file:///none.mp4");
-        CaptureErrors(() => UnityHost.Step(0.1f));
+        ResourceTests.Errors(() => UnityHost.Step(0.1f));
         Assert.Contains("none.mp4", error);
         Assert.True(string.IsNullOrEmpty(m.EndTimeText.text));
         Assert.InRange(m.LoadingTr.localEulerAngles.z, 60f, 75f);

@@ -622,7 +622,7 @@ function typeof(c) return H.cstype(H.tids[c]) end
                 case LuaTypes.LUA_TSTRING:
                     return t.IsAssignableFrom(typeof(string)) || t == typeof(byte[]);
                 case LuaTypes.LUA_TTABLE:
-                    return t.IsAssignableFrom(typeof(LuaTable)) || m_Bridges.ContainsKey(t) || t.IsArray;
+                    return t.IsAssignableFrom(typeof(LuaTable)) || m_Bridges.ContainsKey(t) || t.IsArray || IsListType(t);
                 case LuaTypes.LUA_TFUNCTION:
                     return IsDelegateType(t);
                 case LuaTypes.LUA_TUSERDATA:
@@ -631,6 +631,11 @@ function typeof(c) return H.cstype(H.tids[c]) end
                     return t == typeof(IntPtr) || t == typeof(object);
             }
             return false;
+        }
+
+        private static bool IsListType(Type t)
+        {
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         }
 
         private static bool IsDelegateType(Type t)
@@ -677,6 +682,10 @@ function typeof(c) return H.cstype(H.tids[c]) end
                     if (t.IsArray)
                     {
                         return TableToArray(L, idx, t.GetElementType());
+                    }
+                    if (IsListType(t))
+                    {
+                        return Activator.CreateInstance(t, new object[] { TableToArray(L, idx, t.GetGenericArguments()[0]) });
                     }
                     break;
                 case LuaTypes.LUA_TFUNCTION:

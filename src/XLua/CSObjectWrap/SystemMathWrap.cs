@@ -422,8 +422,8 @@ namespace XLua.CSObjectWrap
 
         /// <summary>
         /// Max tries its overloads in source order, and the first branch whose two checks pass
-        /// handles the call. The integer branches cast the Lua value to the target width without a
-        /// check, so a byte conversion of 300 keeps the low eight bits and gives 44.
+        /// handles the call. Two Lua integers take the long overload and give an integer; any other
+        /// pair of numbers takes the double overload and gives a Lua float.
         /// </summary>
         [MonoPInvokeCallback(typeof(XLua.LuaDLL.lua_CSFunction))]
         private static int _m_Max_xlua_st_(IntPtr L)
@@ -434,13 +434,13 @@ namespace XLua.CSObjectWrap
 
                 int xgen_param_count = LuaAPI.lua_gettop(L);
 
-                if (xgen_param_count == 2 && XLua.LuaDLL.Lua.lua_type(L, 1) == XLua.LuaTypes.LUA_TNUMBER && XLua.LuaDLL.Lua.lua_type(L, 2) == XLua.LuaTypes.LUA_TNUMBER)
+                if (xgen_param_count == 2 && XLua.LuaDLL.Lua.lua_isint64(L, 1) && XLua.LuaDLL.Lua.lua_isint64(L, 2))
                 {
-                    byte gen_arg1 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 1);
-                    byte gen_arg2 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 2);
+                    long gen_arg1 = XLua.LuaDLL.Lua.lua_toint64(L, 1);
+                    long gen_arg2 = XLua.LuaDLL.Lua.lua_toint64(L, 2);
 
-                    byte gen_ret = System.Math.Max(gen_arg1, gen_arg2);
-                    LuaAPI.xlua_pushinteger(L, gen_ret);
+                    long gen_ret = System.Math.Max(gen_arg1, gen_arg2);
+                    XLua.LuaDLL.Lua.lua_pushint64(L, gen_ret);
 
                     return 1;
                 }
@@ -478,13 +478,13 @@ namespace XLua.CSObjectWrap
                     return 1;
                 }
 
-                if (xgen_param_count == 2 && (XLua.LuaDLL.Lua.lua_type(L, 1) == XLua.LuaTypes.LUA_TNUMBER || XLua.LuaDLL.Lua.lua_isint64(L, 1)) && (XLua.LuaDLL.Lua.lua_type(L, 2) == XLua.LuaTypes.LUA_TNUMBER || XLua.LuaDLL.Lua.lua_isint64(L, 2)))
+                if (xgen_param_count == 2 && XLua.LuaDLL.Lua.lua_type(L, 1) == XLua.LuaTypes.LUA_TNUMBER && XLua.LuaDLL.Lua.lua_type(L, 2) == XLua.LuaTypes.LUA_TNUMBER)
                 {
-                    long gen_arg1 = XLua.LuaDLL.Lua.lua_toint64(L, 1);
-                    long gen_arg2 = XLua.LuaDLL.Lua.lua_toint64(L, 2);
+                    byte gen_arg1 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 1);
+                    byte gen_arg2 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 2);
 
-                    long gen_ret = System.Math.Max(gen_arg1, gen_arg2);
-                    XLua.LuaDLL.Lua.lua_pushint64(L, gen_ret);
+                    byte gen_ret = System.Math.Max(gen_arg1, gen_arg2);
+                    LuaAPI.xlua_pushinteger(L, gen_ret);
 
                     return 1;
                 }
@@ -571,8 +571,8 @@ namespace XLua.CSObjectWrap
         }
 
         /// <summary>
-        /// Min mirrors Max: the same overload order, the same casts to the target width, and the
-        /// same decimal handling.
+        /// Min mirrors Max: the same overload order, integers to long and other numbers to double,
+        /// and the same decimal handling.
         /// </summary>
         [MonoPInvokeCallback(typeof(XLua.LuaDLL.lua_CSFunction))]
         private static int _m_Min_xlua_st_(IntPtr L)
@@ -583,13 +583,13 @@ namespace XLua.CSObjectWrap
 
                 int xgen_param_count = LuaAPI.lua_gettop(L);
 
-                if (xgen_param_count == 2 && XLua.LuaDLL.Lua.lua_type(L, 1) == XLua.LuaTypes.LUA_TNUMBER && XLua.LuaDLL.Lua.lua_type(L, 2) == XLua.LuaTypes.LUA_TNUMBER)
+                if (xgen_param_count == 2 && XLua.LuaDLL.Lua.lua_isint64(L, 1) && XLua.LuaDLL.Lua.lua_isint64(L, 2))
                 {
-                    byte gen_arg1 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 1);
-                    byte gen_arg2 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 2);
+                    long gen_arg1 = XLua.LuaDLL.Lua.lua_toint64(L, 1);
+                    long gen_arg2 = XLua.LuaDLL.Lua.lua_toint64(L, 2);
 
-                    byte gen_ret = System.Math.Min(gen_arg1, gen_arg2);
-                    XLua.LuaDLL.Lua.xlua_pushinteger(L, gen_ret);
+                    long gen_ret = System.Math.Min(gen_arg1, gen_arg2);
+                    XLua.LuaDLL.Lua.lua_pushint64(L, gen_ret);
 
                     return 1;
                 }
@@ -627,13 +627,13 @@ namespace XLua.CSObjectWrap
                     return 1;
                 }
 
-                if (xgen_param_count == 2 && (XLua.LuaDLL.Lua.lua_type(L, 1) == XLua.LuaTypes.LUA_TNUMBER || XLua.LuaDLL.Lua.lua_isint64(L, 1)) && (XLua.LuaDLL.Lua.lua_type(L, 2) == XLua.LuaTypes.LUA_TNUMBER || XLua.LuaDLL.Lua.lua_isint64(L, 2)))
+                if (xgen_param_count == 2 && XLua.LuaDLL.Lua.lua_type(L, 1) == XLua.LuaTypes.LUA_TNUMBER && XLua.LuaDLL.Lua.lua_type(L, 2) == XLua.LuaTypes.LUA_TNUMBER)
                 {
-                    long gen_arg1 = XLua.LuaDLL.Lua.lua_toint64(L, 1);
-                    long gen_arg2 = XLua.LuaDLL.Lua.lua_toint64(L, 2);
+                    byte gen_arg1 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 1);
+                    byte gen_arg2 = (byte)XLua.LuaDLL.Lua.xlua_tointeger(L, 2);
 
-                    long gen_ret = System.Math.Min(gen_arg1, gen_arg2);
-                    XLua.LuaDLL.Lua.lua_pushint64(L, gen_ret);
+                    byte gen_ret = System.Math.Min(gen_arg1, gen_arg2);
+                    XLua.LuaDLL.Lua.xlua_pushinteger(L, gen_ret);
 
                     return 1;
                 }

@@ -27,7 +27,7 @@ public class CrossOverScoreCheck : ScoreCheck
     {
         for (int i = 0; i < TouchCheck.Length; i++)
         {
-            if (TouchCheck[i].IsTouch)
+            if (TouchCheck[i] != null && TouchCheck[i].IsTouch)
             {
                 return TouchCheck[i];
             }

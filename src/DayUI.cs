@@ -220,12 +220,14 @@ public class DayUI : DateBaseUI,IBeginDragHandler,IDragHandler
           if (first.y - second.y >= touchinterval)           //如果上次位置-现在位置为正 则应该是从上往下滑 day-1
          {
              ChangeDaySub();
+             first = second;
          }
 
         //如果上次位置-现在位置为负 则应该是从下往上滑 day+1
         if (second.y - first.y >= touchinterval)
         {
             ChangeDayAdd();
+            first = second;
         }
         ShowDayNum();
         // Reports "year-month-day" and Util.GetAge's result, both built from the selected values
@@ -237,8 +239,7 @@ public class DayUI : DateBaseUI,IBeginDragHandler,IDragHandler
     }
 	// Update is called once per frame
 	void Update () {
-        // Every 60th frame the drag origin jumps to the last pointer position, so how long a held
-        // drag keeps stepping depends on frame rate.
+        // Every 60th frame the drag origin jumps to the last pointer position.
         if (Time.frameCount % 60 == 0)
         {
             first = second;

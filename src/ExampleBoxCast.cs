@@ -54,7 +54,7 @@ public class ExampleBoxCast : MonoBehaviour
             //Draw a Ray forward from GameObject toward the hit
             Gizmos.DrawRay(transform.position, transform.forward * m_Hit.distance);
             //Draw a cube that extends to where the hit exists
-            Gizmos.DrawWireCube(transform.position + transform.forward * m_Hit.distance, m_size);
+            Gizmos.DrawWireCube(transform.position + transform.forward * m_Hit.distance, m_size * 2);
         }
         //If there hasn't been a hit yet, draw the ray at the maximum distance
         else
@@ -62,7 +62,7 @@ public class ExampleBoxCast : MonoBehaviour
             //Draw a Ray forward from GameObject toward the maximum distance
             Gizmos.DrawRay(transform.position, transform.forward * m_MaxDistance);
             //Draw a cube at the maximum distance
-            Gizmos.DrawWireCube(transform.position + transform.forward * m_MaxDistance, m_size);
+            Gizmos.DrawWireCube(transform.position + transform.forward * m_MaxDistance, m_size * 2);
 
         }
     }

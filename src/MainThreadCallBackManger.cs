@@ -8,6 +8,11 @@ public class MainThreadCallBackManger : SingletonMono<MainThreadCallBackManger>
     Queue<System.Action> m_Queue;
 
     /// <summary>
+    /// Guards m_Queue: worker threads queue callbacks while Update takes them on the main thread.
+    /// </summary>
+    readonly object m_QueueLock = new object();
+
+    /// <summary>
     /// Example: five queued callbacks take three frames (2, 2, 1). A null entry still uses one
     /// slot.
     /// </summary>
@@ -16,7 +21,10 @@ public class MainThreadCallBackManger : SingletonMono<MainThreadCallBackManger>
     public void Init()
     {
         // Replaces any existing queue, discarding callbacks still pending.
-        m_Queue = new Queue<System.Action>();
+        lock (m_QueueLock)
+        {
+            m_Queue = new Queue<System.Action>();
+        }
     }
 
     public bool IsFree(){
@@ -37,11 +45,15 @@ public class MainThreadCallBackManger : SingletonMono<MainThreadCallBackManger>
 
     void CheckOperationQueue()
     {
-        if (m_Queue == null || m_Queue.Count == 0)
+        System.Action action;
+        lock (m_QueueLock)
         {
-            return;
+            if (m_Queue == null || m_Queue.Count == 0)
+            {
+                return;
+            }
+            action = m_Queue.Dequeue();
         }
-        System.Action action = m_Queue.Dequeue();
         if (action != null)
         {
             action();
@@ -50,12 +62,15 @@ public class MainThreadCallBackManger : SingletonMono<MainThreadCallBackManger>
 
     public void AddOperation(System.Action callback)
     {
-        if (m_Queue == null)
+        lock (m_QueueLock)
         {
-            // Created lazily so callbacks can be queued before Init.
-            m_Queue = new Queue<System.Action>();
+            if (m_Queue == null)
+            {
+                // Created lazily so callbacks can be queued before Init.
+                m_Queue = new Queue<System.Action>();
+            }
+            m_Queue.Enqueue(callback);
         }
-        m_Queue.Enqueue(callback);
     }
 
 

@@ -35,12 +35,14 @@ public class MonthUI : DateBaseUI,IBeginDragHandler,IDragHandler {
         if (first.y - second.y >= touchinterval)           //如果上次位置-现在位置为正 则应该是从上往下滑 month-1
         {
             ChangeMonthSub();
+            first = second;
         }
 
         //如果上次位置-现在位置为负 则应该是从下往上滑 month+1
         if (second.y - first.y >= touchinterval)
         {
             ChangeMonthAdd();
+            first = second;
         }
         ShowMonthNum();
         // The day wheel must know the new month before MonthToDay runs, or its next step would
@@ -95,7 +97,7 @@ public class MonthUI : DateBaseUI,IBeginDragHandler,IDragHandler {
             {
                 SetDay();
             }
-            else if((DayUI.instance.t1 <= 29 && DayUI.instance.t2 == 1) || (DayUI.instance.t2 <= 29 && t3 == 1))
+            else if((DayUI.instance.t1 <= 29 && DayUI.instance.t2 == 1) || (DayUI.instance.t2 <= 29 && DayUI.instance.t3 == 1))
             {
                 SetDay();
             }

@@ -159,7 +159,9 @@ public class RouteCar : MonoBehaviour
     {
         if (m_RenderTex != null)
         {
+            CarCamera.targetTexture = null;
             m_RenderTex.Release();
+            Destroy(m_RenderTex);
             m_RenderTex = null;
         }
         CarCamera.enabled = false;

@@ -84,7 +84,7 @@ public class SDKManager : MonoBehaviour
     [DllImport("__Internal", EntryPoint = "CloseCamera")]
     extern static void _CloseCamera();
     [DllImport("__Internal", EntryPoint = "GetImageBuffer")]
-    extern static Texture2D _GetImageBuffer();
+    extern static IntPtr _GetImageBuffer();
     [DllImport("__Internal")]
     extern static short GetImageSW();
     [DllImport("__Internal")]
@@ -224,7 +224,8 @@ public class SDKManager : MonoBehaviour
 
     public Texture2D GetImageBuffer()
     {
-        return _GetImageBuffer();
+        // The native side hands over its texture's pointer, wrapped here at the camera image's size.
+        return Texture2D.CreateExternalTexture(GetImageW(), GetImageH(), TextureFormat.RGBA32, false, false, _GetImageBuffer());
     }
 
     public void PlayBG(string str)

@@ -184,7 +184,8 @@ public partial class SoundManager : MonoBehaviour
 		{
 			if (clipName == "close_door")
 			{
-				m_classAudioSource = GameObject.Find("ui_music").GetComponent<AudioSource>();
+				GameObject uiMusic = GameObject.Find("ui_music");
+				m_classAudioSource = uiMusic != null ? uiMusic.GetComponent<AudioSource>() : null;
 				if (m_classAudioSource!=null)
 				{
 					m_classAudioSource.Stop();
@@ -346,6 +347,7 @@ public partial class SoundManager : MonoBehaviour
 			}
 	        if (fileName.EndsWith(".ogg"))
 	        {
+	            num--;
 	            nowClip = www_ogg.GetAudioClip (false, false);
 	        }
 	        else
@@ -448,7 +450,7 @@ public partial class SoundManager : MonoBehaviour
 	        }
 	        else
 	        { 
-	            assLoadPath=Unith5.FormatPath("file:///"+Application.streamingAssetsPath + "/Res/Audio/" + path_post)+".mp3";
+	            assLoadPath=Unith5.FormatPath("file:///"+Application.streamingAssetsPath + "/Res/Audio/" + path_post)+(_type == AudioType.MPEG ? "" : ".mp3");
 	        }
 	        switch (_type)
 	        {
@@ -468,33 +470,35 @@ public partial class SoundManager : MonoBehaviour
 	        }
 	        Debug.LogError("full"+assLoadPath);
 	        
-	        UnityWebRequest uwrAudio = UnityWebRequestMultimedia.GetAudioClip(assLoadPath, AudioType.UNKNOWN);
-	        uwrAudio.chunkedTransfer = false;
-	        
-	        yield  return uwrAudio.SendWebRequest();
-	        
-	        if (uwrAudio.isNetworkError)
+	        using (UnityWebRequest uwrAudio = UnityWebRequestMultimedia.GetAudioClip(assLoadPath, AudioType.UNKNOWN))
 	        {
-	            throw new Exception(string.Format("Load clip [{0}] result: [{1}] [{2}]", path_post, uwrAudio.error, uwrAudio.url));
+	            uwrAudio.chunkedTransfer = false;
+	        
+	            yield  return uwrAudio.SendWebRequest();
+	        
+	            if (uwrAudio.isNetworkError)
+	            {
+	                throw new Exception(string.Format("Load clip [{0}] result: [{1}] [{2}]", path_post, uwrAudio.error, uwrAudio.url));
 
-	        }
-	        else if (uwrAudio.isHttpError)
-	        {
-	            throw new Exception(string.Format("Load clip [{0}] result: [{1}] [{2}]", path_post, uwrAudio.error, uwrAudio.url));
-	        }
-	        else
-	        {
-	            AudioClip clip1 = DownloadHandlerAudioClip.GetContent(uwrAudio);
-	            if (clip1!=null)
-	            {
-	                CollectSound(path_post,clip1);
 	            }
+	            else if (uwrAudio.isHttpError)
+	            {
+	                throw new Exception(string.Format("Load clip [{0}] result: [{1}] [{2}]", path_post, uwrAudio.error, uwrAudio.url));
+	            }
+	            else
+	            {
+	                AudioClip clip1 = DownloadHandlerAudioClip.GetContent(uwrAudio);
+	                if (clip1!=null)
+	                {
+	                    CollectSound(path_post,clip1);
+	                }
 	            
-	            if (_callback!=null)
-	            {
-	                _callback (clip1);
+	                if (_callback!=null)
+	                {
+	                    _callback (clip1);
+	                }
+	                yield return clip1;
 	            }
-	            yield return clip1;
 	        }
 
 	    }

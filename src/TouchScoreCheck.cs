@@ -32,7 +32,7 @@ public class TouchScoreCheck : ScoreCheck
                 CheckName.SetShowText(false);
             }
             var car = other.transform.parent.GetComponent<RouteCar>();
-            car.ReceiveScore(Score,CheckName.NowName);
+            car.ReceiveScore(Score,CheckName != null ? CheckName.NowName : null);
             // The finish action runs only after scoring, and Reset resets it too.
             if (m_FinishAction != null)
                 m_FinishAction.Exe();

@@ -42,7 +42,7 @@ public class UDPCMDListenThread
     public const int ERRCODE_SEND_FAIL = 2;
     public const int ERRCODE_GET_FAIL = 3;
     public const int ERRCODE_GET_MESSAGE = 4;
-    public static int ERRCODE_CONFIG_FAIL;
+    public static int ERRCODE_CONFIG_FAIL = 17;
 
     public bool bRunning;
 
@@ -330,18 +330,19 @@ public class UDPCMDListenThread
 
 
         // The loop ends after the first recognised reply, so the socket is closed here and one
-        // instance handles one exchange.
-        if (datagramSocket != null)
+        // instance handles one exchange. Destroy may run at the same time on the main thread, so
+        // each field is taken once.
+        Socket socket = Interlocked.Exchange(ref datagramSocket, null);
+        if (socket != null)
         {
-            datagramSocket.Close();
-            datagramSocket = null;
+            socket.Close();
         }
-        if (m_udpThread != null)
+        Thread thread = Interlocked.Exchange(ref m_udpThread, null);
+        if (thread != null)
         {
             // This runs on m_udpThread itself, so the Abort also ends the current thread.
-            m_udpThread.Interrupt();
-            m_udpThread.Abort();
-            m_udpThread = null;
+            thread.Interrupt();
+            thread.Abort();
         }
     }
 
@@ -350,17 +351,17 @@ public class UDPCMDListenThread
         // mbSending is cleared first so the loop cannot start a new send burst while stopping.
         mbSending = false;
         bRunning = false;
-        if (datagramSocket != null)
+        Socket socket = Interlocked.Exchange(ref datagramSocket, null);
+        if (socket != null)
         {
-            datagramSocket.Close();
-            datagramSocket = null;
+            socket.Close();
         }
 
-        if (m_udpThread != null)
+        Thread thread = Interlocked.Exchange(ref m_udpThread, null);
+        if (thread != null)
         {
-            m_udpThread.Interrupt();
-            m_udpThread.Abort();
-            m_udpThread = null;
+            thread.Interrupt();
+            thread.Abort();
         }
     }
 }

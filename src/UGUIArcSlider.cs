@@ -174,7 +174,8 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         // A value of 0.5 (angle 130) fills 0.5 × 250 / 360 ≈ 0.347 of the image.
         var value = (angle - firstAngle) / (secondAngle - firstAngle);
         filledImage.fillAmount = value * secondAngle / 360;
-
+        // A drag then smooths from this angle.
+        tempAngle = angle;
     }
     /// <summary>
     /// 设置实际的值
@@ -195,7 +196,8 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     public void OnPointerEnter(PointerEventData eventData)
     {
         // Dragging only follows the pointer after the pointer has entered once; the coroutine then
-        // keeps looping while the app plays.
+        // keeps looping while the app plays, one copy at a time.
+        StopCoroutine("TrackPointer");
         StartCoroutine("TrackPointer");
     }
 

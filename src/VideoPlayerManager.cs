@@ -290,6 +290,8 @@ public class VideoPlayerManager : MonoBehaviour
         m_PlayingAction = playingAction;
         SetUrl(url);
         ShowLoading();
+        // The next FrameRead hides the thumbnail and spinner for this clip too.
+        isReady = false;
         // Playback starts from PrepareCompleted, not here.
         Player.Prepare();
     }

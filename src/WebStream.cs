@@ -32,6 +32,11 @@ public class WebStream : MonoBehaviour
 		// This raises the connection limit for the whole process, not just this stream.
 		System.Net.ServicePointManager.DefaultConnectionLimit = 50;
 
+		// A stream still running from an earlier StartRecord is stopped first, as CloseRecord does.
+		if (webRequest != null) {
+			webRequest.Abort();
+			webRequest.Dispose();
+		}
 		 webRequest = new UnityWebRequest(url);
 		 req = new CustomWebRequest(bytes);
 

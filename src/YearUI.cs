@@ -33,12 +33,14 @@ public class YearUI : DateBaseUI,IBeginDragHandler,IDragHandler {
 		if (first.y - second.y >= touchinterval)           //如果上次位置-现在位置为正 则应该是从上往下滑 year-1
         {
             ChangeYearSub();
+            first = second;
         }
 
 		//如果上次位置-现在位置为负 则应该是从下往上滑 year+1
 		if (second.y - first.y >= touchinterval)
         {
             ChangeYearAdd();
+            first = second;
          }
 
         ShowYearNum();

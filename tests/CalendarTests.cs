@@ -37,7 +37,7 @@ public class CalendarTests
         return w;
     }
 
-    /// <summary>Begins a drag, then moves the mouse past touchinterval once per step (up for +, down for -).</summary>
+    /// <summary>Begins a drag, then moves the mouse by touchinterval once per step (up for +, down for -).</summary>
     static void Drag(DateBaseUI wheel, int steps)
     {
         PointerEventData e = new PointerEventData(null);
@@ -45,7 +45,7 @@ public class CalendarTests
         ((IBeginDragHandler)wheel).OnBeginDrag(e);
         for (int i = 1; i <= Math.Abs(steps); i++)
         {
-            Input.SetMousePosition(new Vector3(100, 300 + Math.Sign(steps) * (10 + i)));
+            Input.SetMousePosition(new Vector3(100, 300 + Math.Sign(steps) * 10 * i));
             ((IDragHandler)wheel).OnDrag(e);
         }
     }
@@ -70,6 +70,24 @@ public class CalendarTests
         Assert.Equal("2000-3-3", m_Picker.GetCalestr());
         Assert.Equal("1999 2000 2001", Shown(m_Year));
         Assert.Equal("2 3 4", Shown(m_Day));
+    }
+
+    [Fact]
+    public void EachWheelStepsOncePerTouchIntervalOfOneDrag()
+    {
+        foreach (DateBaseUI wheel in new DateBaseUI[] { m_Year, m_Month, m_Day })
+        {
+            Input.SetMousePosition(new Vector3(100, 300));
+            ((IBeginDragHandler)wheel).OnBeginDrag(new PointerEventData(null));
+            for (int y = 302; y <= 340; y += 2)
+            {
+                Input.SetMousePosition(new Vector3(100, y));
+                ((IDragHandler)wheel).OnDrag(new PointerEventData(null));
+            }
+        }
+        Assert.Equal("2004 2005 2006", Shown(m_Year));
+        Assert.Equal("5 6 7", Shown(m_Month));
+        Assert.Equal("5 6 7", Shown(m_Day));
     }
 
     [Theory]

@@ -156,6 +156,7 @@ public class DeviceTests : IDisposable
 
     [Theory]
     [InlineData(0x64, 1, 0x43, 0xC8, "ErrorCode")]
+    [InlineData(0x64, 1, 0x43, 0x11, "ErrorCode")]
     [InlineData(0x01, 5, 0x43, 0xE0, "DeviceKey")]
     [InlineData(0x01, 5, 0x20, 0x07, "DeviceData")]
     public void CommandIsSentAndTheReplyReachesTheHandler(int cmd, int sends, int r0, int r1, string key)
@@ -173,7 +174,8 @@ public class DeviceTests : IDisposable
             object value = Next(key)[key];
             if (key == "ErrorCode")
             {
-                Assert.Equal(UDPCMDListenThread.ERRCODE_SEND_AUDIO_OK, value);
+                Assert.Equal(r1 == 0x11 ? UDPCMDListenThread.ERRCODE_CONFIG_FAIL : UDPCMDListenThread.ERRCODE_SEND_AUDIO_OK, value);
+                Assert.NotEqual(UDPCMDListenThread.ERRCODE_OK, value);
             }
             else
             {

@@ -297,6 +297,28 @@ public class ResourceTests
     }
 
     [Fact]
+    public void CallbacksQueuedFromAWorkerThreadWhileFramesRunAllRun()
+    {
+        Fresh();
+        var m = Add<MainThreadCallBackManger>("Main");
+        var frame = (Action)Delegate.CreateDelegate(typeof(Action), m, "Update");
+        int ran = 0;
+        var worker = new Thread(() =>
+        {
+            for (int i = 0; i < 500000; i++)
+            {
+                m.AddOperation(() => ran++);
+            }
+        });
+        worker.Start();
+        while (worker.IsAlive || !m.IsFree())
+        {
+            frame();
+        }
+        Assert.Equal(500000, ran);
+    }
+
+    [Fact]
     public void FFmpegRunsTheProgramBesideTheExecutableAndCallsBackWithItsExitCodeAndOutput()
     {
         Fresh();

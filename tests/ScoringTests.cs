@@ -113,7 +113,7 @@ public class ScoringTests
         var sensor = new GameObject("sensor");
         sensor.transform.position = new Vector3(0, 0, 1.6f);
         sensor.AddComponent<BoxCollider>().isTrigger = true;
-        zone.TouchCheck = new[] { sensor.AddComponent<TouchCheck>() };
+        zone.TouchCheck = new[] { null, sensor.AddComponent<TouchCheck>() };
         m_Plt.BeginCalcTime();
         Drive(0);
         Drive(0, 0.1f, touch ? 1.5f : 0);

@@ -146,6 +146,34 @@ public class SoundTests
     }
 
     [Fact]
+    public void FilesLoadedOneAfterAnotherAreCachedPastSixtyOggs()
+    {
+        SoundManager snd = Scene();
+        var list = (System.Collections.IDictionary)typeof(SoundManager).GetField("SoundList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(snd);
+        string dir = ResourcesManager.I.ResSyncPath + "audio/";
+        Directory.CreateDirectory(dir);
+        File.WriteAllBytes(dir + "a.ogg", new byte[] { 1, 2, 3 });
+        File.WriteAllBytes(dir + "b.mp3", new byte[] { 1, 2, 3 });
+        bool done = false;
+        snd.StartCoroutine(Wrap(Loads(snd), () => done = true));
+        for (int i = 0; i < 100000 && !done; i++)
+        {
+            UnityHost.Step();
+        }
+        Assert.True(list.Contains("a.ogg"));
+        Assert.True(list.Contains("b.mp3"));
+    }
+
+    static System.Collections.IEnumerator Loads(SoundManager snd)
+    {
+        for (int i = 0; i < 61; i++)
+        {
+            yield return snd.GetAllAudio("a.ogg", "", false);
+        }
+        yield return snd.GetAllAudio("b.mp3", "", false);
+    }
+
+    [Fact]
     public void AMissingFileTakesTheErrorPath()
     {
         SoundManager snd = Scene();

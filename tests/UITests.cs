@@ -209,6 +209,11 @@ public class UITests
         UnityHost.RunSeconds(0.2f, 0.1f);
         Assert.True(m.UICGroup.gameObject.activeSelf);
         Assert.InRange(m.UICGroup.alpha, 0.4f, 0.6f);
+        VideoPlayer.AddHostVideo("file:///w.mp4", 300, 30);
+        m.PlayVideoWithURL(null, null, null, "file:///w.mp4");
+        Assert.True(m.LoadingTr.gameObject.activeSelf);
+        UnityHost.RunSeconds(0.5f, 0.1f);
+        Assert.False(m.LoadingTr.gameObject.activeSelf);
     }
 
     [Fact]

@@ -232,6 +232,8 @@ public class WidgetTests
     {
         UGUIArcSlider s = Arc();
         s.OnPointerEnter(Pointer());
+        s.OnPointerExit(Pointer());
+        s.OnPointerEnter(Pointer());
         s.OnPointerDown(Pointer());
         Input.SetMousePosition(new Vector3(400, 400));
         UnityHost.Run(3);

@@ -37,7 +37,7 @@ public class CheckName : MonoBehaviour
         {
             SingletonMono<ResourcesManager>.I.Load("prefab/UI/GameViewUI", "showScore", (obj) =>
             {
-                var go = GameObject.Instantiate(obj as GameObject) as GameObject;
+                var go = GameObject.Instantiate(obj as GameObject);
                 m_ShowText = go.GetComponent<Text>();
                 m_ShowText.transform.SetParent(m_UICanvasTr);
                 m_ShowText.transform.localScale = Vector3.one;
@@ -59,11 +59,11 @@ public class CheckName : MonoBehaviour
 
     }
 
-    public void SetShowText(bool stat)
+    public void SetShowText(bool state)
     {
         if (m_ShowText != null)
         {
-            m_ShowText.gameObject.SetActive(stat);
+            m_ShowText.gameObject.SetActive(state);
         }
     }
 

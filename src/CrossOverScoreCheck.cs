@@ -40,15 +40,15 @@ public class CrossOverScoreCheck : ScoreCheck
         if (!SingletonMono<PltManager>.I.IsRun)
             return;
         // Touch sensors are checked every frame. Once one of them scores, later exits are ignored.
-        var tch= CheckIsTouch();
-        if (tch!=null)
+        var touched= CheckIsTouch();
+        if (touched!=null)
         {
-            if (tch.Car!=null)
+            if (touched.Car!=null)
             {
                 if (!m_IsFinish)
                 {
                     m_IsFinish = true;
-                    tch.Car.ReceiveScore(Score, this.CheckName.NowName, false, null);
+                    touched.Car.ReceiveScore(Score, this.CheckName.NowName, false, null);
                 }
             }
         }

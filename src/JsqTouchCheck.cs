@@ -10,7 +10,7 @@ using UnityEngine;
 public class JsqTouchCheck : ScoreCheck
 {
     public Transform m_CheckTr;
-    private float m_NowAngel = 270;
+    private float m_StartAngle = 270;
     public GameObject m_Door;
     private bool m_Success;
     private Coroutine m_NowCoroutine;
@@ -26,7 +26,7 @@ public class JsqTouchCheck : ScoreCheck
     private void InitData()
     {
         m_Success = false;
-        m_NowAngel = 270;
+        m_StartAngle = 270;
         if (m_NowCoroutine != null)
         {
             StopCoroutine(m_NowCoroutine);
@@ -75,13 +75,13 @@ public class JsqTouchCheck : ScoreCheck
         {
             m_Success = false;
         }
-        // With m_NowAngel 270: step 0 gives 270, step 1 gives 360, step 2 gives 450 and step 3
+        // With m_StartAngle 270: step 0 gives 270, step 1 gives 360, step 2 gives 450 and step 3
         // gives 540 degrees around local Z.
-        int endYAngel = (int) Math.Floor(m_NowAngel + 90 * index);
-        Vector3 endAngel = new Vector3(0, 0, endYAngel);
+        int endZAngle = (int) Math.Floor(m_StartAngle + 90 * index);
+        Vector3 endAngles = new Vector3(0, 0, endZAngle);
         // index+65 gives letters A to D, e.g. step 2 gives "name_C".
         CheckName.NowName = m_CheckName+"_"+Convert.ToChar(index+65);
-        m_CheckTr.DOLocalRotate(endAngel, 0.5f, RotateMode.Fast).SetEase(Ease.Linear).SetId(666);
+        m_CheckTr.DOLocalRotate(endAngles, 0.5f, RotateMode.Fast).SetEase(Ease.Linear).SetId(666);
         yield return new WaitForSeconds(3);
         // m_NowCoroutine always points at the newest step, so one StopCoroutine ends the whole
         // chain.

@@ -66,18 +66,18 @@ public class LaserController : MonoBehaviour
 
         // Distance over spacing, truncated: 1.0 at 0.2 gives 5 points, and under one spacing gives
         // none.
-        int linecount = (int)(lineDis / EachEleLightDistance);
+        int pointCount = (int)(lineDis / EachEleLightDistance);
 
-        LineLightingRender.positionCount = linecount;
+        LineLightingRender.positionCount = pointCount;
 
-        for(int i = 0; i < linecount; i++)
+        for(int i = 0; i < pointCount; i++)
         {
             // Points alternate sides of StartTr.right to form a zigzag. With the defaults they sit
             // 0.55 either side.
-            float currentSourceWitch = RayCurrentWidth * 0.5f + EleLightOffset;
-            // (i+1)/linecount puts the last point at the hit and none at StartTr itself.
-            Vector3 currentCenterStartPos = StartTr.position + (hitPos - StartTr.position) * (i + 1) / linecount; //当前线段起点
-            Vector3 currentFirstPoint = (i % 2 == 0 ? currentCenterStartPos - currentSourceWitch * StartTr.right : currentCenterStartPos + currentSourceWitch * StartTr.right); //当前线段起点
+            float sideOffset = RayCurrentWidth * 0.5f + EleLightOffset;
+            // (i+1)/pointCount puts the last point at the hit and none at StartTr itself.
+            Vector3 currentCenterStartPos = StartTr.position + (hitPos - StartTr.position) * (i + 1) / pointCount; //当前线段起点
+            Vector3 currentFirstPoint = (i % 2 == 0 ? currentCenterStartPos - sideOffset * StartTr.right : currentCenterStartPos + sideOffset * StartTr.right); //当前线段起点
 
             LineLightingRender.SetPosition(i, currentFirstPoint);
         }

@@ -88,7 +88,7 @@ public class PltManager : SingletonMono<PltManager>
     /// <summary>
     /// Shows or hides the zone marks and their score texts.
     /// </summary>
-    public void SetScoreState(bool b)
+    public void SetScoreState(bool state)
     {
         if (ScoreArry != null)
         {
@@ -96,11 +96,11 @@ public class PltManager : SingletonMono<PltManager>
             {
                 if (ScoreArry[i] != null)
                 {
-                    ScoreArry[i].SetShowCheckState(b);
+                    ScoreArry[i].SetShowCheckState(state);
                 }
             }
         }
-        SetShowText(b);
+        SetShowText(state);
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ public class RouteCar : MonoBehaviour
     private int m_Center;
     private RenderTexture m_RenderTex;
     private float m_LeftNowPower;
-    private float m_RigthNowPower;
+    private float m_RightNowPower;
     private Camera m_MainCamera;
     private Camera m_UICamera;
 
@@ -52,7 +52,7 @@ public class RouteCar : MonoBehaviour
 
     private RaycastHit carHit;
     private RaycastHit trackHit;
-    private Vector3 m_CarStartPos;
+    private Vector3 m_PressMousePos;
     private float m_lastHitPosY;
 
     private void Awake()
@@ -91,7 +91,7 @@ public class RouteCar : MonoBehaviour
         // Powers are cleared so the car does not start with values left over from an earlier run.
         // State 1 lets FixedUpdate apply torque.
         m_LeftNowPower = 0;
-        m_RigthNowPower = 0;
+        m_RightNowPower = 0;
         LeftWheelCollider.brakeTorque = 0;
         RightWheelCollider.brakeTorque = 0;
         RightWheelCollider.motorTorque = 0;
@@ -119,7 +119,7 @@ public class RouteCar : MonoBehaviour
         // torque holds the wheels until StartFMoveCar clears it.
         transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, 0);
         m_LeftNowPower = 0;
-        m_RigthNowPower = 0;
+        m_RightNowPower = 0;
         RightWheelCollider.motorTorque = 0;
         LeftWheelCollider.motorTorque = 0;
         LeftWheelCollider.brakeTorque = 10;
@@ -225,7 +225,7 @@ public class RouteCar : MonoBehaviour
         // Powers are only stored here. FixedUpdate applies them while CarState is 1, and they are
         // ignored while stopped.
         m_LeftNowPower = left;
-        m_RigthNowPower = right;
+        m_RightNowPower = right;
     }
 
     public void AddCarLeftPower(float power)
@@ -234,7 +234,7 @@ public class RouteCar : MonoBehaviour
     }
     public void AddCarRightPower(float power)
     {
-        m_RigthNowPower = power;
+        m_RightNowPower = power;
     }
 
     /// <summary>
@@ -255,7 +255,7 @@ public class RouteCar : MonoBehaviour
         // Reads exactly five entries, so GrayCheckArry needs at least five non-null sensors. The
         // same array is refilled and returned every call, so a caller holding it sees it
         // overwritten.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < m_GrayData.Length; i++)
         {
             m_GrayData[i] = GrayCheckArry[i].Hit ? 1 : 0;
         }
@@ -456,21 +456,21 @@ public class RouteCar : MonoBehaviour
         {
             // The car's current viewport depth is reused, so the cursor maps to a point at the
             // car's distance. Only x and z are taken from it.
-            Vector3 buse = m_MainCamera.ScreenToViewportPoint(Input.mousePosition);
-            Vector3 buse2 = m_MainCamera.WorldToViewportPoint(transform.position);
+            Vector3 mouseViewport = m_MainCamera.ScreenToViewportPoint(Input.mousePosition);
+            Vector3 carViewport = m_MainCamera.WorldToViewportPoint(transform.position);
 
-            Vector3 buse3 = new Vector3(buse.x, buse.y, buse2.z);
-            buse3 = m_MainCamera.ViewportToWorldPoint(buse3);
-            transform.position = new Vector3(buse3.x, transform.position.y, buse3.z);
+            Vector3 dragPos = new Vector3(mouseViewport.x, mouseViewport.y, carViewport.z);
+            dragPos = m_MainCamera.ViewportToWorldPoint(dragPos);
+            transform.position = new Vector3(dragPos.x, transform.position.y, dragPos.z);
             Ray r = m_MainCamera.ScreenPointToRay(Input.mousePosition);
             // Height snaps to the checktrack surface under the cursor only when it differs by more
             // than 0.1 from the last snap, so small surface changes do not make the car jitter.
-            bool trackHited = Physics.Raycast(r, out trackHit, 800, LayerMask.GetMask("checktrack"));
-            if (trackHited)
+            bool hitTrack = Physics.Raycast(r, out trackHit, 800, LayerMask.GetMask("checktrack"));
+            if (hitTrack)
             {
                 if (Mathf.Abs(m_lastHitPosY - trackHit.point.y) > 0.1f)
                 {
-                    transform.position = new Vector3(buse3.x, trackHit.point.y, buse3.z);
+                    transform.position = new Vector3(dragPos.x, trackHit.point.y, dragPos.z);
                     m_lastHitPosY = trackHit.point.y;
                 }
             }
@@ -488,10 +488,10 @@ public class RouteCar : MonoBehaviour
         {
             return;
         }
-        Ray autoRay = m_MainCamera.ScreenPointToRay(Input.mousePosition);
+        Ray mouseRay = m_MainCamera.ScreenPointToRay(Input.mousePosition);
         // Only a hit on this car's own transform in layer car, within 500 units, selects it.
-        bool carHited = Physics.Raycast(autoRay, out carHit, 500, LayerMask.GetMask("car"));
-        if (carHited && carHit.transform == transform)
+        bool hitCar = Physics.Raycast(mouseRay, out carHit, 500, LayerMask.GetMask("car"));
+        if (hitCar && carHit.transform == transform)
         {
             m_SelectCar = true;
         }
@@ -508,7 +508,7 @@ public class RouteCar : MonoBehaviour
                 m_SelectCar = false;
                 return;
             }
-            m_CarStartPos = Input.mousePosition;
+            m_PressMousePos = Input.mousePosition;
             // StopCar makes the body kinematic, so physics does not fight the mouse drag.
             StopCar();
             if (m_SelectModelCallBack != null)
@@ -516,7 +516,7 @@ public class RouteCar : MonoBehaviour
                 m_SelectModelCallBack(1);
             }
         }
-        Debug.DrawLine(autoRay.origin, autoRay.GetPoint(500), Color.green);
+        Debug.DrawLine(mouseRay.origin, mouseRay.GetPoint(500), Color.green);
     }
 
     private void FixedUpdate()
@@ -525,7 +525,7 @@ public class RouteCar : MonoBehaviour
         if (CarState == 1)
         {
             LeftWheelCollider.motorTorque = m_LeftNowPower;
-            RightWheelCollider.motorTorque = m_RigthNowPower;
+            RightWheelCollider.motorTorque = m_RightNowPower;
         }
     }
 }

@@ -9,10 +9,10 @@ public class SelectObject : MonoBehaviour
 {
     private bool m_Selected = false;
     private Camera m_MainCamera;
-    private string layerMask = "obstacle";
+    private string m_LayerName = "obstacle";
     private Action<GameObject> m_DelAction;
-    private RaycastHit carHit;
-    private Vector3 m_CarStartPos;
+    private RaycastHit m_Hit;
+    private Vector3 m_PressMousePos;
 
     // Start is called before the first frame update
     void Start()
@@ -24,10 +24,10 @@ public class SelectObject : MonoBehaviour
     /// Until Init runs, the layer is obstacle and Select only logs an error because no camera is
     /// set.
     /// </summary>
-    public void Init(Camera ca, string layer, Action<GameObject> delAction)
+    public void Init(Camera mainCamera, string layer, Action<GameObject> delAction)
     {
-        m_MainCamera = ca;
-        layerMask = layer;
+        m_MainCamera = mainCamera;
+        m_LayerName = layer;
         m_DelAction = delAction;
 
     }
@@ -90,9 +90,9 @@ public class SelectObject : MonoBehaviour
         {
             return;
         }
-        Ray autoRay = m_MainCamera.ScreenPointToRay(Input.mousePosition);
-        bool carHited = Physics.Raycast(autoRay, out carHit, 500, LayerMask.GetMask(layerMask));
-        if (carHited && carHit.transform == transform)
+        Ray mouseRay = m_MainCamera.ScreenPointToRay(Input.mousePosition);
+        bool isHit = Physics.Raycast(mouseRay, out m_Hit, 500, LayerMask.GetMask(m_LayerName));
+        if (isHit && m_Hit.transform == transform)
         {
             m_Selected = true;
         }
@@ -105,10 +105,10 @@ public class SelectObject : MonoBehaviour
                 m_Selected = false;
                 return;
             }
-            m_CarStartPos = Input.mousePosition;
+            m_PressMousePos = Input.mousePosition;
             ResetPos();
         }
-        Debug.DrawLine(autoRay.origin, autoRay.GetPoint(500), Color.green);
+        Debug.DrawLine(mouseRay.origin, mouseRay.GetPoint(500), Color.green);
     }
 
     public void ResetPos()
@@ -120,12 +120,12 @@ public class SelectObject : MonoBehaviour
     {
         if (m_Selected)
         {
-            Vector3 buse = m_MainCamera.ScreenToViewportPoint(Input.mousePosition);
-            Vector3 buse2 = m_MainCamera.WorldToViewportPoint(transform.position);
+            Vector3 mouseViewport = m_MainCamera.ScreenToViewportPoint(Input.mousePosition);
+            Vector3 objectViewport = m_MainCamera.WorldToViewportPoint(transform.position);
 
-            Vector3 buse3 = new Vector3(buse.x, buse.y, buse2.z);
-            buse3 = m_MainCamera.ViewportToWorldPoint(buse3);
-            transform.position = new Vector3(buse3.x, transform.position.y, buse3.z);
+            Vector3 dragPos = new Vector3(mouseViewport.x, mouseViewport.y, objectViewport.z);
+            dragPos = m_MainCamera.ViewportToWorldPoint(dragPos);
+            transform.position = new Vector3(dragPos.x, transform.position.y, dragPos.z);
         }
     }
 }

@@ -22,9 +22,9 @@ public class SpeedModularScoreCheck : ScoreCheck
                 ShowCheck.enabled = true;
             }
             var car = other.transform.parent.GetComponent<RouteCar>();
-            var arr = car.GetWheelData();
+            var wheelData = car.GetWheelData();
             // Mean of the first two wheel values, e.g. 30 and 40 give 35.
-            var speed = (arr[0] + arr[1]) / 2;
+            var speed = (wheelData[0] + wheelData[1]) / 2;
             // Comparisons are strict, so a speed equal to Speed passes neither type. Any other
             // CheckType never sets m_IsEnter, so its exit always reports failure.
             if (CheckType == 1)
@@ -59,8 +59,8 @@ public class SpeedModularScoreCheck : ScoreCheck
             }
             CheckName.SetShowText(false);
             var car = other.transform.parent.GetComponent<RouteCar>();
-            var arr = car.GetWheelData();
-            var speed = (arr[0] + arr[1]) / 2;
+            var wheelData = car.GetWheelData();
+            var speed = (wheelData[0] + wheelData[1]) / 2;
             // The speed rule must hold at both entry and exit to earn the score.
             if (m_IsEnter)
             {

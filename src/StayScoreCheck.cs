@@ -43,11 +43,11 @@ public class StayScoreCheck : ScoreCheck
             }
             CheckName.SetShowText(false);
             var car = other.transform.parent.GetComponent<RouteCar>();
-            var nowinterTime = (Time.realtimeSinceStartup - m_EnterTime);
-            Debug.Log("nowInterTime:"+nowinterTime);
+            var stayTime = (Time.realtimeSinceStartup - m_EnterTime);
+            Debug.Log("nowInterTime:"+stayTime);
             // The stay must be strictly longer: entering at 10.0 and leaving at 13.0 with
             // InterTime 3 fails.
-            if (m_IsEnter&&nowinterTime>InterTime)
+            if (m_IsEnter&&stayTime>InterTime)
             {
                 car.ReceiveScore(Score,CheckName.NowName);
             }

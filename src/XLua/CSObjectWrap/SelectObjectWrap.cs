@@ -53,11 +53,11 @@ namespace XLua.CSObjectWrap
                 SelectObject self = (SelectObject)translator.FastGetCSObj(L, 1);
                 // GetObject checks the value against Camera. A nil argument yields null.
                 UnityEngine.Camera cam = (UnityEngine.Camera)translator.GetObject(L, 2, typeof(UnityEngine.Camera));
-                // A nil tag arrives as null.
-                string tag = LuaAPI.lua_tostring(L, 3);
+                // A nil layer arrives as null.
+                string layer = LuaAPI.lua_tostring(L, 3);
                 // A Lua function is wrapped as Action<GameObject>. A nil argument gives null.
                 System.Action<UnityEngine.GameObject> cb = translator.GetDelegate<System.Action<UnityEngine.GameObject>>(L, 4);
-                self.Init(cam, tag, cb);
+                self.Init(cam, layer, cb);
                 return 0;
             }
             catch (System.Exception ex)

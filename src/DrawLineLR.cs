@@ -18,7 +18,7 @@ public class DrawLineLR : MonoBehaviour
     RectTransform m_CanvasRTr;
     List<Vector3> m_LinePointPos = new List<Vector3>();
 
-    List<Vector2> m_SpeedLs = new List<Vector2>();
+    List<Vector2> m_SegmentDirs = new List<Vector2>();
     List<Vector3> m_AccrateLs = new List<Vector3>();
     Camera m_UICamera;
 
@@ -28,7 +28,7 @@ public class DrawLineLR : MonoBehaviour
     float m_D = 60f;
     float m_L = 120f;
     float m_V = 40f;
-    bool IsCanDraw;
+    bool m_CanDraw;
     int m_index;
     // Start is called before the first frame update
     void Start()
@@ -117,10 +117,10 @@ public class DrawLineLR : MonoBehaviour
     {
         m_index = 0;
         m_LinePointPos.Clear();
-        m_SpeedLs.Clear();
+        m_SegmentDirs.Clear();
         m_AccrateLs.Clear();
         // Drawing is re-enabled here; DragOut turns it off until the next Clear.
-        IsCanDraw = true;
+        m_CanDraw = true;
         m_lineRender.positionCount = 0;
     }
 
@@ -163,7 +163,7 @@ public class DrawLineLR : MonoBehaviour
 
                     dirvec = dirvec.normalized;
 
-                    m_SpeedLs.Add(dirvec);
+                    m_SegmentDirs.Add(dirvec);
 
                     pointls.Add(m_LinePointPos[i] * 2);
                 }
@@ -192,10 +192,10 @@ public class DrawLineLR : MonoBehaviour
 
             float dis = Vector3.Distance(pointls[i + 1], pointls[i]);
 
-            double speed = Math.Pow(Math.Pow(pointls[i + 1].x - pointls[i].x, 2) + Math.Pow(pointls[i + 1].y - pointls[i].y, 2), 0.5);
+            double segLength = Math.Pow(Math.Pow(pointls[i + 1].x - pointls[i].x, 2) + Math.Pow(pointls[i + 1].y - pointls[i].y, 2), 0.5);
 
             // With the defaults, a length of 100 gives 100*60/(60*π*40) ≈ 0.80.
-            double t1 = speed * 60 / (m_D * Math.PI * m_V);
+            double t1 = segLength * 60 / (m_D * Math.PI * m_V);
 
             double p1 = (pointls[i + 1].x - pointls[i].x) * (pointls[i + 2].x - pointls[i + 1].x) + (pointls[i + 2].y - pointls[i + 1].y) * (pointls[i + 1].y - pointls[i].y);
             double p2 = Math.Pow(Math.Pow(pointls[i + 1].x - pointls[i].x, 2) + Math.Pow(pointls[i + 1].y - pointls[i].y, 2), 0.5) * Math.Pow(Math.Pow(pointls[i + 2].x - pointls[i + 1].x, 2) + Math.Pow(pointls[i + 2].y - pointls[i + 1].y, 2), 0.5);
@@ -208,9 +208,8 @@ public class DrawLineLR : MonoBehaviour
             // negative gives dir 1.
             double p3 = (pointls[i + 1].x - pointls[i].x) * (pointls[i + 2].y - pointls[i + 1].y) - (pointls[i + 2].x - pointls[i + 1].x) * (pointls[i + 1].y - pointls[i].y);
 
-            double oradian = 0;
             double t2 = 0;
-            double roundangle = 180 * radian / Math.PI;
+            double turnDegrees = 180 * radian / Math.PI;
 
             if (p3 == 0)
             {
@@ -227,58 +226,56 @@ public class DrawLineLR : MonoBehaviour
             else if (p3 > 0)
             {
                 dir = -1;
-                oradian = radian;
                 // Turn time grows with the angle. A 90° turn gives (π/2)*120*30/(π*60*40) = 0.75.
-                t2 = oradian * m_L * 30 / (Math.PI * m_D * m_V);
+                t2 = radian * m_L * 30 / (Math.PI * m_D * m_V);
             }
             else if (p3 < 0)
             {
                 dir = 1;
-                oradian = radian;
-                t2 = oradian * m_L * 30 / (Math.PI * m_D * m_V);
+                t2 = radian * m_L * 30 / (Math.PI * m_D * m_V);
             }
 
             //多段线段过近时特殊处理
             if (i > 0 && calcarr[i - 1].t2 < 0.08f)
             {
-                roundangle += calcarr[i - 1].degree;
+                turnDegrees += calcarr[i - 1].degree;
                 t2 += calcarr[i - 1].t2;
             }
-            double specs = 0;
+            double turnCompensation = 0;
             //时间过短，进行速度补偿
             if (t1 < 0.18f)
             {
                 t1 = 0.18f;
             }
             //角度过大，进行速度补偿
-            if (roundangle > 20)
+            if (turnDegrees > 20)
             {
-                specs = roundangle / 20 * 0.03f;
+                turnCompensation = turnDegrees / 20 * 0.03f;
             }
-            t2 += specs;
-            LineStruct stuct = new LineStruct();
-            stuct.dir = dir;
-            stuct.t1 = (float)t1;
-            stuct.degree = (float)roundangle;
-            stuct.t2 = (float)t2;
-            calcarr.Add(stuct);
-            UnityEngine.Debug.Log("t1->" + t1 + " dis " + dis + " t2->" + t2 + " dir->" + dir + " degree->" + roundangle);
+            t2 += turnCompensation;
+            LineStruct entry = new LineStruct();
+            entry.dir = dir;
+            entry.t1 = (float)t1;
+            entry.degree = (float)turnDegrees;
+            entry.t2 = (float)t2;
+            calcarr.Add(entry);
+            UnityEngine.Debug.Log("t1->" + t1 + " dis " + dis + " t2->" + t2 + " dir->" + dir + " degree->" + turnDegrees);
         }
-        LineStruct stuctend = new LineStruct();
-        stuctend.dir = 0;
-        stuctend.t1 = 0.15f;
-        stuctend.t2 = 0.15f;
-        stuctend.degree = 0;
+        LineStruct tailEntry1 = new LineStruct();
+        tailEntry1.dir = 0;
+        tailEntry1.t1 = 0.15f;
+        tailEntry1.t2 = 0.15f;
+        tailEntry1.degree = 0;
 
-        LineStruct stuctstart = new LineStruct();
-        stuctstart.dir = 0;
-        stuctstart.t1 = 0.15f;
-        stuctstart.t2 = 0.15f;
-        stuctstart.degree = 0;
+        LineStruct tailEntry2 = new LineStruct();
+        tailEntry2.dir = 0;
+        tailEntry2.t1 = 0.15f;
+        tailEntry2.t2 = 0.15f;
+        tailEntry2.degree = 0;
 
         // Two fixed 0.15 entries always close the list, after the computed ones and in this order.
-        calcarr.Add(stuctend);
-        calcarr.Add(stuctstart);
+        calcarr.Add(tailEntry1);
+        calcarr.Add(tailEntry2);
 
         return calcarr;
     }
@@ -288,7 +285,7 @@ public class DrawLineLR : MonoBehaviour
     /// </summary>
     void DragOut(GameObject go)
     {
-        IsCanDraw = false;
+        m_CanDraw = false;
     }
 
     /// <summary>
@@ -296,7 +293,7 @@ public class DrawLineLR : MonoBehaviour
     /// </summary>
     void DragMove(GameObject go, Vector2 delta)
     {
-        if(!IsCanDraw)
+        if(!m_CanDraw)
         {
             return;
         }

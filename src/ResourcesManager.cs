@@ -132,21 +132,21 @@ public class ResourcesManager : SingletonMono<ResourcesManager>
     /// <summary>
     /// Gives callback the asset assetName of bundleName: Data as the file's text and File as its bytes
     /// (at once), other types from Resources or the bundle file (the next frame). isNet reads under
-    /// ResSyncPath instead of ResLocalPath; isRemoveCahce keeps no copy in the cache; isGlobalRemove
+    /// ResSyncPath instead of ResLocalPath; isRemoveCache keeps no copy in the cache; isGlobalRemove
     /// unloads the bundle afterwards. A missing asset logs an error and callback is not called.
     /// </summary>
-    public void Load(string bundleName, string assetName, Action<object> callback, AssetType assetType, bool isNet = false, bool isRemoveCahce = false, bool isGlobalRemove = false)
+    public void Load(string bundleName, string assetName, Action<object> callback, AssetType assetType, bool isNet = false, bool isRemoveCache = false, bool isGlobalRemove = false)
     {
         if (assetType == AssetType.Data || assetType == AssetType.File)
         {
-            object data = LoadFile(bundleName, assetName, assetType, isNet, isRemoveCahce);
+            object data = LoadFile(bundleName, assetName, assetType, isNet, isRemoveCache);
             if (data != null && callback != null)
             {
                 callback(data);
             }
             return;
         }
-        StartCoroutine(LoadRoutine(bundleName, assetName, callback, GetSystemType(assetType), isNet, isRemoveCahce, isGlobalRemove));
+        StartCoroutine(LoadRoutine(bundleName, assetName, callback, GetSystemType(assetType), isNet, isRemoveCache, isGlobalRemove));
     }
 
     private IEnumerator LoadRoutine(string bundleName, string assetName, Action<object> callback, Type type, bool isNet, bool isRemoveCache, bool isGlobalRemove)
@@ -318,10 +318,10 @@ public class ResourcesManager : SingletonMono<ResourcesManager>
     }
 
     /// <summary>
-    /// Makes a texture from image bytes, shows it on raw (if any) and, when patch is given, writes the
+    /// Makes a texture from image bytes, shows it on raw (if any) and, when savePath is given, writes the
     /// bytes to that file.
     /// </summary>
-    public Texture2D CreateTexture(RawImage raw, byte[] bytes, int width, int height, string patch)
+    public Texture2D CreateTexture(RawImage raw, byte[] bytes, int width, int height, string savePath)
     {
         Texture2D tex = new Texture2D(Math.Max(width, 1), Math.Max(height, 1));
         if (!tex.LoadImage(bytes))
@@ -334,25 +334,25 @@ public class ResourcesManager : SingletonMono<ResourcesManager>
         {
             raw.texture = tex;
         }
-        if (!string.IsNullOrEmpty(patch))
+        if (!string.IsNullOrEmpty(savePath))
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(patch));
-            File.WriteAllBytes(patch, bytes);
+            Directory.CreateDirectory(Path.GetDirectoryName(savePath));
+            File.WriteAllBytes(savePath, bytes);
         }
         return tex;
     }
 
     /// <summary>
     /// Shows the image at url on raw: from memory (isCache), from the disk cache (isSave), else
-    /// downloaded (and saved to disk with isSave). progressAction gets the percent, callbackAcitn the
+    /// downloaded (and saved to disk with isSave). progressAction gets the percent, callbackAction the
     /// image's byte count, errorAction the error.
     /// </summary>
-    public void LoadNetTextureFile(RawImage raw, string url, int width, int height, Action<string> errorAction = null, bool isCache = true, bool isSave = true, Action<int> progressAction = null, Action<int> callbackAcitn = null)
+    public void LoadNetTextureFile(RawImage raw, string url, int width, int height, Action<string> errorAction = null, bool isCache = true, bool isSave = true, Action<int> progressAction = null, Action<int> callbackAction = null)
     {
-        StartCoroutine(LoadNetTexture(raw, url, width, height, errorAction, isCache, isSave, progressAction, callbackAcitn));
+        StartCoroutine(LoadNetTexture(raw, url, width, height, errorAction, isCache, isSave, progressAction, callbackAction));
     }
 
-    private IEnumerator LoadNetTexture(RawImage raw, string url, int width, int height, Action<string> errorAction, bool isCache, bool isSave, Action<int> progressAction, Action<int> callbackAcitn)
+    private IEnumerator LoadNetTexture(RawImage raw, string url, int width, int height, Action<string> errorAction, bool isCache, bool isSave, Action<int> progressAction, Action<int> callbackAction)
     {
         if (string.IsNullOrEmpty(url))
         {
@@ -370,9 +370,9 @@ public class ResourcesManager : SingletonMono<ResourcesManager>
             {
                 progressAction(100);
             }
-            if (callbackAcitn != null)
+            if (callbackAction != null)
             {
-                callbackAcitn(m_NetSizes[url]);
+                callbackAction(m_NetSizes[url]);
             }
             yield break;
         }
@@ -422,9 +422,9 @@ public class ResourcesManager : SingletonMono<ResourcesManager>
             m_NetTextures[url] = tex;
             m_NetSizes[url] = bytes.Length;
         }
-        if (callbackAcitn != null)
+        if (callbackAction != null)
         {
-            callbackAcitn(bytes.Length);
+            callbackAction(bytes.Length);
         }
     }
 

@@ -10,9 +10,9 @@ public partial class SoundManager
     /// Number of effect sources; PlaySound takes them in turn.
     /// </summary>
     public int poolNum = 5;
-    private AudioSource[] soundSource = new AudioSource[0];
+    private AudioSource[] m_soundSources = new AudioSource[0];
     /// <summary>
-    /// Effect sources by index; StopSound empties it and PlaySound then uses soundSource directly.
+    /// Effect sources by index; StopSound empties it and PlaySound then uses m_soundSources directly.
     /// </summary>
     private Dictionary<int, AudioSource> m_soundPool = new Dictionary<int, AudioSource>();
     private int curSourceIndex;
@@ -37,16 +37,16 @@ public partial class SoundManager
     /// <summary>
     /// Makes poolNum effect sources, each on its own child object.
     /// </summary>
-    private void creatSoundSource()
+    private void CreateSoundSource()
     {
-        for (int i = 0; i < soundSource.Length; i++)
+        for (int i = 0; i < m_soundSources.Length; i++)
         {
-            if (soundSource[i] != null)
+            if (m_soundSources[i] != null)
             {
-                Destroy(soundSource[i].gameObject);
+                Destroy(m_soundSources[i].gameObject);
             }
         }
-        soundSource = new AudioSource[poolNum];
+        m_soundSources = new AudioSource[poolNum];
         m_soundPool.Clear();
         curSourceIndex = 0;
         for (int i = 0; i < poolNum; i++)
@@ -56,7 +56,7 @@ public partial class SoundManager
             go.transform.position = m_v3Pos;
             AudioSource source = go.AddComponent<AudioSource>();
             source.playOnAwake = false;
-            soundSource[i] = source;
+            m_soundSources[i] = source;
             m_soundPool[i] = source;
         }
     }

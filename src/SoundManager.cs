@@ -15,7 +15,7 @@ public partial class SoundManager : MonoBehaviour
 	public void Start()
 	{
 		//使用lambda表达式简化起来很方便
-		DispatchManager.CreateInstance().AddEventListener(ExDefine.MSG_VIDEO_OVER, (KernelEvent) =>
+		DispatchManager.CreateInstance().AddEventListener(ExDefine.MSG_VIDEO_OVER, (evt) =>
 		{
 			SetBgmVolume(1);
 		});
@@ -35,7 +35,7 @@ public partial class SoundManager : MonoBehaviour
 	//已经加载到内存可以直接使用，避免第一次播放声音时会有卡顿
 	public void PreLoadSound()
 	{		
-		StartCoroutine (GetRuntimeMethod("Assets/"+"Res/Sound/", true));
+		StartCoroutine (LoadSoundsInFolder("Assets/"+"Res/Sound/", true));
 	}
 	//卸载音效，在场景切换调用
 	public void UnloadSound()
@@ -52,10 +52,10 @@ public partial class SoundManager : MonoBehaviour
 	{
 		_volSound = 1.0f;
 		_volBgm = 1.0f;
-		m_sourceBgm = gameObject.AddComponent<AudioSource>() as AudioSource;
+		m_sourceBgm = gameObject.AddComponent<AudioSource>();
 		m_v3Pos = Camera.main.transform.position;
 
-		creatSoundSource();
+		CreateSoundSource();
 	}
 
 	//设置背景音乐
@@ -116,7 +116,7 @@ public partial class SoundManager : MonoBehaviour
 	{
 	    if (clip != null)
 	    {
-	        soundSource[curSourceIndex].DOKill();
+	        m_soundSources[curSourceIndex].DOKill();
 	        if (m_soundPool.ContainsKey(curSourceIndex))
 	        {
 	            AudioSource nowSource = m_soundPool[curSourceIndex];
@@ -131,7 +131,7 @@ public partial class SoundManager : MonoBehaviour
 	        }
 	        else
 	        {
-	            AudioSource nowSource = soundSource[curSourceIndex];
+	            AudioSource nowSource = m_soundSources[curSourceIndex];
 	            nowSource.clip = clip;
 	            nowSource.volume = _volSound;
 	            SoundSource = nowSource;
@@ -158,17 +158,17 @@ public partial class SoundManager : MonoBehaviour
 	//暂停音效
 	public void PauseSound()
 	{
-		for (int i=0; i<soundSource.Length; i++)
+		for (int i=0; i<m_soundSources.Length; i++)
 		{
-			soundSource[i].Pause();
+			m_soundSources[i].Pause();
 		}
 	}
 	//停止音效
 	public void StopSound()
 	{
-		for (int i=0; i<soundSource.Length; i++)
+		for (int i=0; i<m_soundSources.Length; i++)
 		{
-			soundSource[i].Stop();
+			m_soundSources[i].Stop();
 		}
 		curSourceIndex = 0;
 
@@ -185,14 +185,14 @@ public partial class SoundManager : MonoBehaviour
 			if (clipName == "close_door")
 			{
 				GameObject uiMusic = GameObject.Find("ui_music");
-				m_classAudioSource = uiMusic != null ? uiMusic.GetComponent<AudioSource>() : null;
-				if (m_classAudioSource!=null)
+				m_uiMusicSource = uiMusic != null ? uiMusic.GetComponent<AudioSource>() : null;
+				if (m_uiMusicSource!=null)
 				{
-					m_classAudioSource.Stop();
-					m_classAudioSource.clip = null;   //清除以前的音频文件
-					m_classAudioSource.clip = m_effectClipDic[clipName];
-					m_classAudioSource.loop=true;
-					m_classAudioSource.Play();
+					m_uiMusicSource.Stop();
+					m_uiMusicSource.clip = null;   //清除以前的音频文件
+					m_uiMusicSource.clip = m_effectClipDic[clipName];
+					m_uiMusicSource.loop=true;
+					m_uiMusicSource.Play();
 				}
 			}
 		}
@@ -228,11 +228,11 @@ public partial class SoundManager : MonoBehaviour
 		return name;
 	}
 
-	AudioSource m_classAudioSource;
-	IEnumerator GetRuntimeMethod(string path, bool decompress)
+	AudioSource m_uiMusicSource;
+	IEnumerator LoadSoundsInFolder(string path, bool decompress)
 	{    
-		DirectoryInfo direction = new DirectoryInfo(path);
-		foreach(var item in direction.GetFiles("*.*",SearchOption.AllDirectories))
+		DirectoryInfo directory = new DirectoryInfo(path);
+		foreach(var item in directory.GetFiles("*.*",SearchOption.AllDirectories))
 		{
 			if (item.Name.EndsWith(".meta"))
 				continue;
@@ -272,21 +272,21 @@ public partial class SoundManager : MonoBehaviour
 	{
 	    //卸载音效
 	    UnloadSound();
-	    DirectoryInfo direction = new DirectoryInfo(ResourcesManager.I.ResLocalPath+"/Audio/");
+	    DirectoryInfo directory = new DirectoryInfo(ResourcesManager.I.ResLocalPath+"/Audio/");
 	    //搜索文件包括子文件夹的文件
-	    FileInfo[] files = direction.GetFiles("*", SearchOption.AllDirectories);
+	    FileInfo[] files = directory.GetFiles("*", SearchOption.AllDirectories);
 
 	    string infile;
 	    foreach (var file in files)
 	    {//过滤音效文件的格式
 	        if (file.Extension != ".meta" && (file.Name.EndsWith(".ogg") || file.Name.EndsWith(".mp3")))
 	        {
-	            string[] _path = file.FullName.Split(new string[]{"Audio"},System.StringSplitOptions.None);
-	            AudioClip ReAudioClip = null;
+	            string[] pathParts = file.FullName.Split(new string[]{"Audio"},System.StringSplitOptions.None);
+	            AudioClip loadedClip = null;
 	            
 	            if (SDKManager.Instance != null && SDKManager.Instance.GetPlatformType() == 1 && file.Name.EndsWith(".ogg"))
 	            {
-	                ReAudioClip = AudioDecode(file.Name,_path[1].Substring(1));
+	                loadedClip = AudioDecode(file.Name,pathParts[1].Substring(1));
 	            }
 	            else
 	            {
@@ -298,16 +298,16 @@ public partial class SoundManager : MonoBehaviour
 	                {
 	                    yield return new  WaitForSeconds(20*Time.deltaTime);
 	                }
-	                ReAudioClip = www_load.GetAudioClip(false, false);
+	                loadedClip = www_load.GetAudioClip(false, false);
 	            }
 	            
-	            if (ReAudioClip!=null)
+	            if (loadedClip!=null)
 	            {
-	                CollectSound(_path[1].Substring(1), ReAudioClip);
+	                CollectSound(pathParts[1].Substring(1), loadedClip);
 	            }
-	            var AudioOgg = "file://" + file.FullName;
+	            var effectUrl = "file://" + file.FullName;
 	            
-	            WWW _www = new WWW(AudioOgg);
+	            WWW _www = new WWW(effectUrl);
 	            while (!_www.isDone)
 	            {
 	                yield return new  WaitForSeconds(20*Time.deltaTime);
@@ -321,8 +321,8 @@ public partial class SoundManager : MonoBehaviour
 	    }  
 	}
 
-	string fileName;
-	int num=0;
+	string m_audioUrl;
+	int m_oggLoadingCount=0;
 	public IEnumerator GetAllAudio(string _name, string path_post, bool IsNeedAb = true)
 	{
 		AudioClip nowClip;
@@ -331,23 +331,23 @@ public partial class SoundManager : MonoBehaviour
 
 		} else {
 		    Debug.LogError("--------音效路径"+ResourcesManager.I.ResSyncPath+"audio/"+path_post+_name);
-		    fileName="file:///" + Unith5.FormatPath(ResourcesManager.I.ResSyncPath + "audio/" + path_post + _name);
+		    m_audioUrl="file:///" + Unith5.FormatPath(ResourcesManager.I.ResSyncPath + "audio/" + path_post + _name);
 			
-		    WWW www_ogg = new WWW (fileName);
+		    WWW www_ogg = new WWW (m_audioUrl);
 			
-		    if (num>60){
+		    if (m_oggLoadingCount>60){
 		        yield break;
 		    }
-		    if (fileName.EndsWith(".ogg"))
+		    if (m_audioUrl.EndsWith(".ogg"))
 		    {
-		        num++;
+		        m_oggLoadingCount++;
 		    }
 			while (!www_ogg.isDone) {
 			    yield return new  WaitForSeconds(20*Time.deltaTime);
 			}
-	        if (fileName.EndsWith(".ogg"))
+	        if (m_audioUrl.EndsWith(".ogg"))
 	        {
-	            num--;
+	            m_oggLoadingCount--;
 	            nowClip = www_ogg.GetAudioClip (false, false);
 	        }
 	        else
@@ -378,7 +378,7 @@ public partial class SoundManager : MonoBehaviour
 		int length = 0;
 		int _clipLength = 0;
 	    const int HEADER_SIZE = 44;
-		short[] floatData;
+		short[] pcmData;
 	    byte[] orgBuffer;
 		if (decodeMethod == 1)
 		{
@@ -401,12 +401,12 @@ public partial class SoundManager : MonoBehaviour
 		   	    
 		    _clipLength = orgBuffer.Length - HEADER_SIZE;
 		    length = _clipLength / 2;
-		    floatData = new short[length];
-		    System.Buffer.BlockCopy(orgBuffer, HEADER_SIZE, floatData, position, _clipLength);
+		    pcmData = new short[length];
+		    System.Buffer.BlockCopy(orgBuffer, HEADER_SIZE, pcmData, position, _clipLength);
 		    float[] samples = new float[length];
 		    for (int i = 0; i < length; i++)
 		    {
-		        samples[i] = floatData[i] / 32768f;
+		        samples[i] = pcmData[i] / 32768f;
 		    }
 		    _clip = AudioClip.Create(_clipName, length, 1, 22050, false);
 		    _clip.SetData(samples, 0);
@@ -443,34 +443,34 @@ public partial class SoundManager : MonoBehaviour
 	    }
 	    else
 	    {
-	        string assLoadPath;
+	        string loadUrl;
 	        if (SDKManager.Instance!=null&&SDKManager.Instance.GetPlatformType()!=3)
 	        { 
-	            assLoadPath="file://"+Unith5.FormatPath(ResourcesManager.I.ResSyncPath + "audio/"+ path_post); 
+	            loadUrl="file://"+Unith5.FormatPath(ResourcesManager.I.ResSyncPath + "audio/"+ path_post); 
 	        }
 	        else
 	        { 
-	            assLoadPath=Unith5.FormatPath("file:///"+Application.streamingAssetsPath + "/Res/Audio/" + path_post)+(_type == AudioType.MPEG ? "" : ".mp3");
+	            loadUrl=Unith5.FormatPath("file:///"+Application.streamingAssetsPath + "/Res/Audio/" + path_post)+(_type == AudioType.MPEG ? "" : ".mp3");
 	        }
 	        switch (_type)
 	        {
 	            case AudioType.WAV:
-	                assLoadPath=assLoadPath+".wav";
+	                loadUrl=loadUrl+".wav";
 	                break;
 	            case AudioType.MPEG:
-	                assLoadPath=assLoadPath+".mp3";
+	                loadUrl=loadUrl+".mp3";
 	                break;
 	            case AudioType.OGGVORBIS:
-	                assLoadPath=assLoadPath+".ogg";
+	                loadUrl=loadUrl+".ogg";
 	                break;
 	            default:
 	                
 	                break;
 	            
 	        }
-	        Debug.LogError("full"+assLoadPath);
+	        Debug.LogError("full"+loadUrl);
 	        
-	        using (UnityWebRequest uwrAudio = UnityWebRequestMultimedia.GetAudioClip(assLoadPath, AudioType.UNKNOWN))
+	        using (UnityWebRequest uwrAudio = UnityWebRequestMultimedia.GetAudioClip(loadUrl, AudioType.UNKNOWN))
 	        {
 	            uwrAudio.chunkedTransfer = false;
 	        
@@ -487,17 +487,17 @@ public partial class SoundManager : MonoBehaviour
 	            }
 	            else
 	            {
-	                AudioClip clip1 = DownloadHandlerAudioClip.GetContent(uwrAudio);
-	                if (clip1!=null)
+	                AudioClip loadedClip = DownloadHandlerAudioClip.GetContent(uwrAudio);
+	                if (loadedClip!=null)
 	                {
-	                    CollectSound(path_post,clip1);
+	                    CollectSound(path_post,loadedClip);
 	                }
 	            
 	                if (_callback!=null)
 	                {
-	                    _callback (clip1);
+	                    _callback (loadedClip);
 	                }
-	                yield return clip1;
+	                yield return loadedClip;
 	            }
 	        }
 

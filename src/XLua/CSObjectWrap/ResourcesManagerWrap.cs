@@ -423,9 +423,9 @@ namespace XLua.CSObjectWrap
                     // CreateTexture.
                     int _width = LuaAPI.xlua_tointeger(L, 4);
                     int _height = LuaAPI.xlua_tointeger(L, 5);
-                    string _patch = LuaAPI.lua_tostring(L, 6);
+                    string _savePath = LuaAPI.lua_tostring(L, 6);
                     
-                    UnityEngine.Texture2D gen_ret = gen_to_be_invoked.CreateTexture( _raw, _bytes, _width, _height, _patch );
+                    UnityEngine.Texture2D gen_ret = gen_to_be_invoked.CreateTexture( _raw, _bytes, _width, _height, _savePath );
                     // The returned Texture2D is pushed back to Lua, so this is the only call in
                     // the wrapper that returns a value (1 result). A null return arrives in Lua as
                     // nil.
@@ -466,13 +466,13 @@ namespace XLua.CSObjectWrap
                     // LUA_TNUMBER check, even though it would convert to a number.
                     int _width = LuaAPI.xlua_tointeger(L, 4);
                     int _height = LuaAPI.xlua_tointeger(L, 5);
-                    System.Action<string> errorAciton = translator.GetDelegate<System.Action<string>>(L, 6);
+                    System.Action<string> _errorAction = translator.GetDelegate<System.Action<string>>(L, 6);
                     bool _isCache = LuaAPI.lua_toboolean(L, 7);
                     bool _isSave = LuaAPI.lua_toboolean(L, 8);
-                    System.Action<int> progressAction = translator.GetDelegate<System.Action<int>>(L, 9);
-                    System.Action<int> callbackAcitn = translator.GetDelegate<System.Action<int>>(L, 10);
+                    System.Action<int> _progressAction = translator.GetDelegate<System.Action<int>>(L, 9);
+                    System.Action<int> _callbackAction = translator.GetDelegate<System.Action<int>>(L, 10);
                     
-                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, errorAciton, _isCache, _isSave, progressAction, callbackAcitn );
+                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, _errorAction, _isCache, _isSave, _progressAction, _callbackAction );
                     
                     
                     
@@ -486,12 +486,12 @@ namespace XLua.CSObjectWrap
                     string _url = LuaAPI.lua_tostring(L, 3);
                     int _width = LuaAPI.xlua_tointeger(L, 4);
                     int _height = LuaAPI.xlua_tointeger(L, 5);
-                    System.Action<string> callback = translator.GetDelegate<System.Action<string>>(L, 6);
+                    System.Action<string> _errorAction = translator.GetDelegate<System.Action<string>>(L, 6);
                     bool _isCache = LuaAPI.lua_toboolean(L, 7);
                     bool _isSave = LuaAPI.lua_toboolean(L, 8);
-                    System.Action<int> callbackAcitn = translator.GetDelegate<System.Action<int>>(L, 9);
+                    System.Action<int> _progressAction = translator.GetDelegate<System.Action<int>>(L, 9);
                     
-                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, callback, _isCache, _isSave, callbackAcitn, null );
+                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, _errorAction, _isCache, _isSave, _progressAction, null );
                     
                     
                     
@@ -503,11 +503,11 @@ namespace XLua.CSObjectWrap
                     string _url = LuaAPI.lua_tostring(L, 3);
                     int _width = LuaAPI.xlua_tointeger(L, 4);
                     int _height = LuaAPI.xlua_tointeger(L, 5);
-                    System.Action<string> callback = translator.GetDelegate<System.Action<string>>(L, 6);
+                    System.Action<string> _errorAction = translator.GetDelegate<System.Action<string>>(L, 6);
                     bool _isCache = LuaAPI.lua_toboolean(L, 7);
                     bool _isSave = LuaAPI.lua_toboolean(L, 8);
                     
-                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, callback, _isCache, _isSave, null, null );
+                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, _errorAction, _isCache, _isSave, null, null );
                     
                     
                     
@@ -519,11 +519,11 @@ namespace XLua.CSObjectWrap
                     string _url = LuaAPI.lua_tostring(L, 3);
                     int _width = LuaAPI.xlua_tointeger(L, 4);
                     int _height = LuaAPI.xlua_tointeger(L, 5);
-                    System.Action<string> callback = translator.GetDelegate<System.Action<string>>(L, 6);
+                    System.Action<string> _errorAction = translator.GetDelegate<System.Action<string>>(L, 6);
                     bool _isCache = LuaAPI.lua_toboolean(L, 7);
                     
                     // When Lua omits the eighth value, isSave is passed as true.
-                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, callback, _isCache, true, null, null );
+                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, _errorAction, _isCache, true, null, null );
                     
                     
                     
@@ -535,11 +535,11 @@ namespace XLua.CSObjectWrap
                     string _url = LuaAPI.lua_tostring(L, 3);
                     int _width = LuaAPI.xlua_tointeger(L, 4);
                     int _height = LuaAPI.xlua_tointeger(L, 5);
-                    System.Action<string> callback = translator.GetDelegate<System.Action<string>>(L, 6);
+                    System.Action<string> _errorAction = translator.GetDelegate<System.Action<string>>(L, 6);
                     
                     // With only an error callback given, isCache and isSave are both passed as
                     // true.
-                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, callback, true, true, null, null );
+                    gen_to_be_invoked.LoadNetTextureFile( _raw, _url, _width, _height, _errorAction, true, true, null, null );
                     
                     
                     

@@ -19,18 +19,18 @@ public class BrowserManager : SingletonMono<BrowserManager>
     {
     }
 
-    private bool KeyListener;
+    private bool m_KeyWasDown;
 
 
 
 
     void OnEnable()
     {
-        KeyListener = false;
+        m_KeyWasDown = false;
     }
 
 
-    List<System.Action> m_FrameActicos = new List<System.Action>();
+    List<System.Action> m_FrameActions = new List<System.Action>();
 
     public void Init()
     {
@@ -86,36 +86,36 @@ public class BrowserManager : SingletonMono<BrowserManager>
                     {
                         m_KeyPressCallBack((int)keyCode);
                     }
-                    KeyListener = true;
+                    m_KeyWasDown = true;
                 }
             }
         }
         // Code 0 is sent once, when all keys have been released after a press.
-        if (!Input.anyKey && KeyListener)
+        if (!Input.anyKey && m_KeyWasDown)
         {
             if (m_KeyPressCallBack != null)
             {
-                m_KeyPressCallBack(0);
+                m_KeyPressCallBack((int)KeyCode.None);
             }
-            KeyListener = false;
+            m_KeyWasDown = false;
         }
         // Frame actions run every Update until ClearFrameAction.
-        for (int i = 0; i < m_FrameActicos.Count; i++)
+        for (int i = 0; i < m_FrameActions.Count; i++)
         {
-            m_FrameActicos[i]();
+            m_FrameActions[i]();
         }
     }
 
     public void SetFrameAction(System.Action action)
     {
-        m_FrameActicos.Add(action);
+        m_FrameActions.Add(action);
     }
 
     public void ClearFrameAction()
     {
         // The page loop is stopped before the C# frame actions are cleared.
         NowBrowser.CallFunction("vbot_vm_stop");//先让浏览器结束循环
-        m_FrameActicos.Clear();
+        m_FrameActions.Clear();
     }
 
     public void RegisterBrowserFun(string funname, System.Action<string> callback)

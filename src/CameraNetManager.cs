@@ -19,7 +19,7 @@ public class CameraNetManager
     byte[] tmpBuffer;
 
 
-    UDPCMDListenThread mUDPCMDListerThread;
+    UDPCMDListenThread mUDPCMDListenThread;
     UDPListenThread mUDPListenThread;
 
     public void InitCamera()
@@ -76,12 +76,12 @@ public class CameraNetManager
             m_VideoThread.Start();
         }
 
-        if (mUDPCMDListerThread == null)
+        if (mUDPCMDListenThread == null)
         {
-            mUDPCMDListerThread = new UDPCMDListenThread(HandlerMsg);
-            mUDPCMDListerThread.setSending(true, true, startbuffer);
-            mUDPCMDListerThread.setRunning(true);
-            mUDPCMDListerThread.Run();
+            mUDPCMDListenThread = new UDPCMDListenThread(HandlerMsg);
+            mUDPCMDListenThread.setSending(true, true, startbuffer);
+            mUDPCMDListenThread.setRunning(true);
+            mUDPCMDListenThread.Run();
         }
 
         if (mUDPListenThread == null)
@@ -114,11 +114,11 @@ public class CameraNetManager
     {
         if (FrameQueue.Count != 0)
         {
-            byte[] peeked = FrameQueue.Dequeue();
+            byte[] frame = FrameQueue.Dequeue();
             // tmpBuffer gets a copy, but the dequeued array itself is what is returned.
-            tmpBuffer = new byte[peeked.Length];
-            System.Array.Copy(peeked, 0, tmpBuffer, 0, peeked.Length);
-            return peeked;
+            tmpBuffer = new byte[frame.Length];
+            System.Array.Copy(frame, 0, tmpBuffer, 0, frame.Length);
+            return frame;
         }
         return null;
     }

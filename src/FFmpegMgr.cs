@@ -14,8 +14,7 @@ public class FFmpegMgr : SingletonMono<FFmpegMgr>
     string getFFmpegPath()
     {
         // Resolved from the executable's folder, with slashes collapsed to single forward slashes.
-        string p = PathUtil.ToForwardSlash(PathUtil.ToSingleForwardSlash(Path.Combine(Util.GetExeDirName(),"virtualCompetition_release_Data/Plugins/ffmpeg.exe")));
-        return p;
+        return PathUtil.ToForwardSlash(PathUtil.ToSingleForwardSlash(Path.Combine(Util.GetExeDirName(),"virtualCompetition_release_Data/Plugins/ffmpeg.exe")));
     }
 
     public void StartExeFFmpeg( System.Action<int, string> exeCallback)

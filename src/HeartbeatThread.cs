@@ -45,7 +45,7 @@ public class HeartbeatThread
     /// <summary>
     /// Interval between heartbeats in milliseconds; the constructor overwrites it.
     /// </summary>
-    int ms = 1000;  
+    int intervalMs = 1000;  
 
     /// <summary>
     /// The device's address on its own network (a setting).
@@ -58,7 +58,7 @@ public class HeartbeatThread
         // The caller's array is copied, so later edits to it do not change what is sent.
         buffer = new byte[SendBuffer.Length];
         Array.Copy(SendBuffer, 0, buffer, 0, buffer.Length);
-        ms = sendTime;
+        intervalMs = sendTime;
     }
 
     public void setRunning(bool bRun)
@@ -133,7 +133,7 @@ public class HeartbeatThread
 
             try
             {
-                Thread.Sleep(ms);
+                Thread.Sleep(intervalMs);
             }
             catch (Exception e)
             {

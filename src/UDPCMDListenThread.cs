@@ -66,7 +66,7 @@ public class UDPCMDListenThread
     /// <summary>
     /// Counts receive failures in a row; success resets it to zero.
     /// </summary>
-    int timeout = 0;
+    int receiveFailCount = 0;
 
     byte[] sendbuffer;
 
@@ -264,10 +264,10 @@ public class UDPCMDListenThread
                     catch (Exception e)
                     {
                         Debug.Log(e.ToString());
-                        timeout++;
+                        receiveFailCount++;
                         // After seven failures in a row, the timeout error is posted and the loop
                         // ends.
-                        if (timeout > 6)
+                        if (receiveFailCount > 6)
                         {
                             PostErrorMessage(ERRCODE_CONFIG_TIMEOUT);
                             break;
@@ -275,48 +275,46 @@ public class UDPCMDListenThread
                         continue;
                     }
 
-                    timeout = 0;
+                    receiveFailCount = 0;
 
-                    // result is the same array as buffer, not a copy; only newbuffer is copied.
-                    byte[] result = buffer;
-                    byte[] newbuffer = new byte[result.Length];
-                    Array.Copy(result, 0, newbuffer, 0, result.Length);
+                    byte[] newbuffer = new byte[buffer.Length];
+                    Array.Copy(buffer, 0, newbuffer, 0, buffer.Length);
                     // Each reply starts with 'C'; the second byte picks the outcome, and each
                     // known reply ends the loop.
-                    if ((result[0] & 0xff) == 'C' && (result[1] & 0xFF) == 0xC8)
+                    if ((buffer[0] & 0xff) == 'C' && (buffer[1] & 0xFF) == 0xC8)
                     {
                         PostStatusMessage(ERRCODE_SEND_AUDIO_OK);
                         break;
                     }
 
-                    if ((result[0] & 0xff) == 'C' && (result[1] & 0xFF) == 0xC9)
+                    if ((buffer[0] & 0xff) == 'C' && (buffer[1] & 0xFF) == 0xC9)
                     {
                         PostStatusMessage(ERRCODE_TYPE_7312);
                         break;
                     }
 
-                    if ((result[0] & 0xff) == 'C' && (result[1] & 0xFF) == 0xe0)
+                    if ((buffer[0] & 0xff) == 'C' && (buffer[1] & 0xFF) == 0xe0)
                     {
                         // The key reply passes the live receive buffer, not the copy.
-                        PostKeyMessage(result);
+                        PostKeyMessage(buffer);
                         break;
                     }
 
                     // A first byte of 0x20 marks a data reply, whatever the second byte.
-                    if ((result[0] & 0xff) == 0x20)
+                    if ((buffer[0] & 0xff) == 0x20)
                     {
                         PostDataMessage(newbuffer);
                         break;
                     }
 
-                    if ((result[0] & 0xff) == 'C' && (result[1] & 0xFF) == 0x10)
+                    if ((buffer[0] & 0xff) == 'C' && (buffer[1] & 0xFF) == 0x10)
                     {
                         // Config success and failure use PostErrorMessage; the audio and type
                         // replies use PostStatusMessage.
                         PostErrorMessage(ERRCODE_CONFIG_OK);
                         break;
                     }
-                    if ((result[0] & 0xff) == 'C' && (result[1] & 0xFF) == 0x11)
+                    if ((buffer[0] & 0xff) == 'C' && (buffer[1] & 0xFF) == 0x11)
                     {
                         PostErrorMessage(ERRCODE_CONFIG_FAIL);
                         break;

@@ -57,7 +57,7 @@ public class UDPListenThread
     public const int ERRCODE_GET_IMAGE_FAIL = 4;
     public const int ERRCODE_GET_FAIL = 6;
 
-    PacketUtilities uti = new PacketUtilities();
+    PacketUtilities packetUtilities = new PacketUtilities();
 
     bool mbConnected;
     /// <summary>
@@ -140,10 +140,10 @@ public class UDPListenThread
             mReceiverAddress = new IPEndPoint(IPAddress.Any, SOURCE_UDP_PORT);
             datagramSocket.Bind(mReceiverAddress);
 
-            uti = new PacketUtilities();
+            packetUtilities = new PacketUtilities();
 
             mbConnected = true;
-            m_ListenThread = new Thread(Send);
+            m_ListenThread = new Thread(ReceiveLoop);
             m_ListenThread.Start();
         } catch (Exception e)
         {
@@ -156,12 +156,12 @@ public class UDPListenThread
     public void Run()
     {
         eflag = false;
-        uti.setType(type);
+        packetUtilities.setType(type);
         ImageCount = 0;
         mbConnected = Connect();
     }
 
-    private void Send()
+    private void ReceiveLoop()
     {
         byte[] buffer = new byte[1460];
         if (!mbConnected)
@@ -177,13 +177,13 @@ public class UDPListenThread
                 if (length > 0)
                 {
                     eflag = false;
-                    byte[] Packetbuffer = PacketUtilities.setPacket(buffer, length);
+                    byte[] packetBuffer = PacketUtilities.setPacket(buffer, length);
                     // A one-byte result is a bad-packet index, not a frame.
-                    if (Packetbuffer != null && Packetbuffer.Length == 1)
+                    if (packetBuffer != null && packetBuffer.Length == 1)
                     {
-                        PostErrorMessage(Packetbuffer);//数据异常，发送异常提示
+                        PostErrorMessage(packetBuffer);//数据异常，发送异常提示
                     }
-                    else if (Packetbuffer != null)
+                    else if (packetBuffer != null)
                     {
 
                         ImageCount++;
@@ -193,7 +193,7 @@ public class UDPListenThread
                         {
                             PostErrorMessage(UDPListenThread.ERRCODE_CONNECT_SUCCESS);
                         }
-                        PostJEPGBuffer(Packetbuffer);
+                        PostJEPGBuffer(packetBuffer);
 
                     }
                 }

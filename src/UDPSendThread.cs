@@ -41,7 +41,7 @@ public class UDPSendThread {
 
     byte[] buffer;
 
-    int ms;
+    int intervalMs;
 
     Thread m_SendThread;
 
@@ -55,7 +55,7 @@ public class UDPSendThread {
         mHandler = h;
         buffer = new byte[SendBuffer.Length];
         Array.Copy(SendBuffer, 0, buffer, 0, buffer.Length);
-        ms = sendTime;
+        intervalMs = sendTime;
         
 
     }
@@ -131,7 +131,7 @@ public class UDPSendThread {
 
             try
             {
-                Thread.Sleep(ms);
+                Thread.Sleep(intervalMs);
             }
             catch (Exception e)
             {

@@ -50,11 +50,11 @@ public class VideoPlayerManager : MonoBehaviour
     /// <summary>
     /// Frames per second from the prepared clip, used to convert between frames and seconds.
     /// </summary>
-    private float m_FrameRatio = 0f;
+    private float m_FrameRate = 0f;
 
     private bool m_IsPause = false;
 
-    private Tweener m_RootTw;
+    private Tweener m_LoadingRotateTw;
 
     private Action<int> m_LoadedAction;
 
@@ -109,8 +109,8 @@ public class VideoPlayerManager : MonoBehaviour
     {
         // A ratio above 1.8 (for example 19.5:9 is about 2.17) gets a 720 height; 16:9 (about
         // 1.78) gets 750.
-        float num = (float)Screen.width / (float)Screen.height;
-        if (num > 1.8f)
+        float aspect = (float)Screen.width / Screen.height;
+        if (aspect > 1.8f)
         {
             VideoRect.sizeDelta = new Vector2(0f, 720f);
         }
@@ -191,7 +191,7 @@ public class VideoPlayerManager : MonoBehaviour
             ShowLoading();
             // Slider value 0 to 1 scaled to a frame, for example 0.5 of 3000 frames seeks to frame
             // 1500; SeekCompleted hides the spinner.
-            Player.frame = (int)((float)TimeSlider.value * (float)m_FrameCount);
+            Player.frame = (int)(TimeSlider.value * m_FrameCount);
         }
         ShowOrHideSlider(null);
     }
@@ -202,7 +202,7 @@ public class VideoPlayerManager : MonoBehaviour
         {
             ShowLoading();
             Player.frame = frame;
-            TimeSlider.value = (float)((float)frame / m_FrameCount);
+            TimeSlider.value = (float)frame / m_FrameCount;
         }
     }
 
@@ -212,8 +212,8 @@ public class VideoPlayerManager : MonoBehaviour
         {
             ShowLoading();
             // Seconds to frames, for example 10 s at 30 fps is frame 300.
-            Player.frame = (int)(time * m_FrameRatio);
-            TimeSlider.value = (float)((float)Player.frame / m_FrameCount);
+            Player.frame = (int)(time * m_FrameRate);
+            TimeSlider.value = (float)Player.frame / m_FrameCount;
         }
     }
 
@@ -276,7 +276,7 @@ public class VideoPlayerManager : MonoBehaviour
         isReady = false;
     }
 
-    public void PlayVideoWithURL(Action<int> loadFinishAction, Action<int> playingAction, Action<string> errorAction, string url, bool isaotu = true)
+    public void PlayVideoWithURL(Action<int> loadFinishAction, Action<int> playingAction, Action<string> errorAction, string url, bool isAuto = true)
     {
         if (ThumbImage != null)
         {
@@ -320,9 +320,9 @@ public class VideoPlayerManager : MonoBehaviour
                 DissLoading();
             }
             // Whole seconds played, for example frame 1830 at 30 fps is 61 s, shown as 01:01.
-            int num = (int)((float)frameIdx / m_FrameRatio);
-            int num2 = num / 60;
-            int num3 = num % 60;
+            int playedSeconds = (int)(frameIdx / m_FrameRate);
+            int minutes = playedSeconds / 60;
+            int seconds = playedSeconds % 60;
             // The last frame stops and rewinds instead of moving the slider to the end.
             if (frameIdx >= m_FrameCount - 1)
             {
@@ -330,34 +330,34 @@ public class VideoPlayerManager : MonoBehaviour
             }
             else
             {
-                TimeSlider.value = (float)frameIdx / (float)m_FrameCount;
+                TimeSlider.value = (float)frameIdx / m_FrameCount;
             }
             if (m_PlayingAction != null)
             {
-                m_PlayingAction(num);
+                m_PlayingAction(playedSeconds);
             }
-            NowTimeText.text = string.Format("{0}:{1}", num2.ToString("00"), num3.ToString("00"));
+            NowTimeText.text = string.Format("{0}:{1}", minutes.ToString("00"), seconds.ToString("00"));
         }
     }
 
     public void ShowLoading()
     {
-        if (m_RootTw != null)
+        if (m_LoadingRotateTw != null)
         {
-            Util.KillTweener(m_RootTw);
-            m_RootTw = null;
+            Util.KillTweener(m_LoadingRotateTw);
+            m_LoadingRotateTw = null;
         }
         LoadingTr.gameObject.SetActive(value: true);
         // Adds 361 degrees per second about Z and loops forever until DissLoading kills it.
-        m_RootTw = LoadingTr.DOLocalRotate(new Vector3(0f, 0f, 361f), 1.0f, RotateMode.LocalAxisAdd).SetLoops(-1);
+        m_LoadingRotateTw = LoadingTr.DOLocalRotate(new Vector3(0f, 0f, 361f), 1.0f, RotateMode.LocalAxisAdd).SetLoops(-1);
     }
 
     public void DissLoading()
     {
-        if (m_RootTw != null)
+        if (m_LoadingRotateTw != null)
         {
-            Util.KillTweener(m_RootTw);
-            m_RootTw = null;
+            Util.KillTweener(m_LoadingRotateTw);
+            m_LoadingRotateTw = null;
         }
         LoadingTr.gameObject.SetActive(value: false);
     }
@@ -365,16 +365,16 @@ public class VideoPlayerManager : MonoBehaviour
     public void PrepareCompleted(VideoPlayer source)
     {
         m_FrameCount = (long)source.frameCount;
-        m_FrameRatio = source.frameRate;
-        Debug.Log("PrepareCompleted Ratio " + m_FrameRatio);
+        m_FrameRate = source.frameRate;
+        Debug.Log("PrepareCompleted Ratio " + m_FrameRate);
         // Total length in whole seconds, passed to the loaded callback and shown as mm:ss.
-        int num = (int)((float)m_FrameCount / m_FrameRatio);
-        int num2 = num / 60;
-        int num3 = num % 60;
-        EndTimeText.text = $"{num2.ToString("00")}:{num3.ToString("00")}";
+        int totalSeconds = (int)(m_FrameCount / m_FrameRate);
+        int minutes = totalSeconds / 60;
+        int seconds = totalSeconds % 60;
+        EndTimeText.text = $"{minutes.ToString("00")}:{seconds.ToString("00")}";
         if (m_LoadedAction != null)
         {
-            m_LoadedAction(num);
+            m_LoadedAction(totalSeconds);
         }
         Debug.Log("PrepareCompleted");
         Player.Play();

@@ -131,7 +131,7 @@ public class DeviceTests : IDisposable
         CameraNetManager camera = new CameraNetManager();
         camera.OpenCamera();
         UDPListenThread listen = Field<UDPListenThread>(camera, "mUDPListenThread");
-        Thread cmd = Field<Thread>(Field<UDPCMDListenThread>(camera, "mUDPCMDListerThread"), "m_udpThread");
+        Thread cmd = Field<Thread>(Field<UDPCMDListenThread>(camera, "mUDPCMDListenThread"), "m_udpThread");
         try
         {
             Assert.Equal(new byte[] { (byte)'B', (byte)'v' }, robot.Receive());

@@ -111,13 +111,13 @@ namespace XLua.CSObjectWrap
             
             
                 {
-                    string server = LuaAPI.lua_tostring(L, 2);
+                    string eventName = LuaAPI.lua_tostring(L, 2);
                     // The Lua function in slot 3 is wrapped as a delegate of this exact signature;
                     // the delegate type must be registered for xLua code generation or this lookup
                     // fails at run time.
                     System.Action<BestHTTP.SocketIO.Socket, BestHTTP.SocketIO.Packet, object[]> callback = translator.GetDelegate<System.Action<BestHTTP.SocketIO.Socket, BestHTTP.SocketIO.Packet, object[]>>(L, 3);
                     
-                    gen_to_be_invoked.AddOnceEvent( server, callback );
+                    gen_to_be_invoked.AddOnceEvent( eventName, callback );
                     
                     
                     
@@ -139,10 +139,10 @@ namespace XLua.CSObjectWrap
             
             
                 {
-                    string server = LuaAPI.lua_tostring(L, 2);
+                    string eventName = LuaAPI.lua_tostring(L, 2);
                     System.Action<BestHTTP.SocketIO.Socket, BestHTTP.SocketIO.Packet, object[]> callback = translator.GetDelegate<System.Action<BestHTTP.SocketIO.Socket, BestHTTP.SocketIO.Packet, object[]>>(L, 3);
                     
-                    gen_to_be_invoked.AddOnEvent( server, callback );
+                    gen_to_be_invoked.AddOnEvent( eventName, callback );
                     
                     
                     
@@ -164,12 +164,12 @@ namespace XLua.CSObjectWrap
             
             
                 {
-                    string body = LuaAPI.lua_tostring(L, 2);
+                    string eventName = LuaAPI.lua_tostring(L, 2);
                     // Collects every argument from slot 3 onward into the array, so a call with
-                    // only a body passes an empty array.
-                    object[] args = translator.GetParams<object>(L, 3);
+                    // only an event name passes an empty array.
+                    object[] objs = translator.GetParams<object>(L, 3);
                     
-                    gen_to_be_invoked.Send( body, args );
+                    gen_to_be_invoked.Send( eventName, objs );
                     
                     
                     
@@ -191,12 +191,12 @@ namespace XLua.CSObjectWrap
             
             
                 {
-                    string body = LuaAPI.lua_tostring(L, 2);
+                    string eventName = LuaAPI.lua_tostring(L, 2);
                     // Unlike Send, the extra data comes as one Lua table instead of loose
                     // arguments; slot 3 is expected to be a table.
-                    XLua.LuaTable args = (XLua.LuaTable)translator.GetObject(L, 3, typeof(XLua.LuaTable));
+                    XLua.LuaTable table = (XLua.LuaTable)translator.GetObject(L, 3, typeof(XLua.LuaTable));
                     
-                    gen_to_be_invoked.XluaSend( body, args );
+                    gen_to_be_invoked.XluaSend( eventName, table );
                     
                     
                     

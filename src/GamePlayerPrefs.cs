@@ -49,7 +49,7 @@ public static class GamePlayerPrefs
     public static string GetString(string key, string defaultValue = "")
     {
         string result = defaultValue;
-        string encStr = PlayerPrefs.GetString(GetHash(key), defaultValue.ToString());
+        string encStr = PlayerPrefs.GetString(GetHash(key), defaultValue);
 
         if (!result.Equals(encStr))
         {
@@ -109,7 +109,6 @@ public static class GamePlayerPrefs
 
     public static string Encrypt(string rawString)
     {
-        var result = rawString;
         RijndaelManaged _aes;
         _aes = new RijndaelManaged();
         _aes.Padding = PaddingMode.Zeros;
@@ -124,7 +123,7 @@ public static class GamePlayerPrefs
         CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
 
 
-        byte[] toEncrypt = Encoding.UTF8.GetBytes(result);
+        byte[] toEncrypt = Encoding.UTF8.GetBytes(rawString);
         csEncrypt.Write(toEncrypt, 0, toEncrypt.Length);
         csEncrypt.FlushFinalBlock();
 
@@ -143,7 +142,7 @@ public static class GamePlayerPrefs
         if (String.IsNullOrEmpty(encString))
             return encString;
 
-        byte[] toEncryptArray = Convert.FromBase64String(encString);
+        byte[] encryptedBytes = Convert.FromBase64String(encString);
 
         using (RijndaelManaged rDel = new RijndaelManaged())
         {
@@ -154,7 +153,7 @@ public static class GamePlayerPrefs
             rDel.IV = Encoding.UTF8.GetBytes(sIV7);
 
             ICryptoTransform cTransform = rDel.CreateDecryptor(rDel.Key, rDel.IV);
-            using (MemoryStream msDecrypt = new MemoryStream(toEncryptArray))
+            using (MemoryStream msDecrypt = new MemoryStream(encryptedBytes))
             {
                 using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, cTransform, CryptoStreamMode.Read))
                 {

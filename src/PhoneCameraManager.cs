@@ -116,13 +116,13 @@ public class PhoneCameraManager : SingletonMono<PhoneCameraManager>
         }
         if (m_CanScan)
         {
-            string text = Scan();
-            if (text != null)
+            string scannedText = Scan();
+            if (scannedText != null)
             {
                 m_CanScan = false;
                 if (m_ScanCallBack != null)
                 {
-                    m_ScanCallBack(text);
+                    m_ScanCallBack(scannedText);
                 }
             }
         }

@@ -71,13 +71,12 @@ public class SerilizeInfo
             {
                 continue;
             }
-            SInfoObject item = info;
             count++;
-            ResourcesManager.I.Load(item.BundleName, item.AssetName, obj =>
+            ResourcesManager.I.Load(info.BundleName, info.AssetName, obj =>
             {
-                SetAsset(item, obj as UnityEngine.Object);
+                SetAsset(info, obj as UnityEngine.Object);
                 done();
-            }, item.Type);
+            }, info.Type);
         }
         done();
     }

@@ -38,12 +38,12 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     /// <summary>
     /// 上一次的角度
     /// </summary>
-    private float tempAngle = 30;
-    private float rate = 1;
+    private float lastAngle = 30;
+    private float maxFillAmount = 1;
     Action<float> degreeCallback;
     Action<float> exitCallback;
     Action delCallback;
-    GraphicRaycaster ray;
+    GraphicRaycaster raycaster;
     float nowrealvalue;
     public float RealMaxValue = 240;
     float valuestep = 1;
@@ -60,8 +60,8 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         baseCircle.alphaHitTestMinimumThreshold = 0.5f;
         // This is the share of a full turn the fill covers at the maximum angle: 250 / 360 ≈
         // 0.694.
-        rate = secondAngle / 360;
-        ray = GetComponentInParent<GraphicRaycaster>();
+        maxFillAmount = secondAngle / 360;
+        raycaster = GetComponentInParent<GraphicRaycaster>();
 
         // The radius is taken from where the handle sits in the layout, so the handle must already
         // lie on the arc before Awake.
@@ -69,7 +69,7 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
            + Mathf.Pow(handleButtonRtr.localPosition.y, 2));
         ignoreInTouchRadiusHandleOffset = circleRadius - ignoreInTouchRadiusHandleOffset;
 
-        subSbut.SetClick(Subclick);
+        subSbut.SetClick(SubClick);
         plusSbut.SetClick(PlusClick);
 
         subSbut.SetPress(SubPress);
@@ -101,7 +101,7 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         }
     }
 
-    void Subclick(GameObject go)
+    void SubClick(GameObject go)
     {
         nowrealvalue -= valuestep;
         NormValue();
@@ -123,7 +123,7 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         {
             SingletonMono<DelayTimeexeManager>.I.Add(new DelayFunStruct(0.1f, () =>
             {
-                Subclick(go);
+                SubClick(go);
                 SubPress(null, press);
 
             }));
@@ -166,16 +166,15 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         SetRealValue(nowrealvalue);
     }
 
-    void Set(float angle)
+    void SetAngle(float angle)
     {
-        handleButtonRtr.localPosition = new Vector3(Mathf.Cos(-angle / 57.29578f + 141.37167f) * circleRadius,
-                    Mathf.Sin(-angle / 57.29578f + 141.37167f) * circleRadius, 0);
-        float angleAmount = (secondAngle - firstAngle);
+        handleButtonRtr.localPosition = new Vector3(Mathf.Cos(-angle / Mathf.Rad2Deg + 141.37167f) * circleRadius,
+                    Mathf.Sin(-angle / Mathf.Rad2Deg + 141.37167f) * circleRadius, 0);
         // A value of 0.5 (angle 130) fills 0.5 × 250 / 360 ≈ 0.347 of the image.
         var value = (angle - firstAngle) / (secondAngle - firstAngle);
         filledImage.fillAmount = value * secondAngle / 360;
         // A drag then smooths from this angle.
-        tempAngle = angle;
+        lastAngle = angle;
     }
     /// <summary>
     /// 设置实际的值
@@ -188,7 +187,7 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         nowrealvalue = value;
         var v = value / RealMaxValue;
         var angle = v * (secondAngle - firstAngle) + firstAngle;
-        Set(angle);
+        SetAngle(angle);
         if (exitCallback != null)
             exitCallback(nowrealvalue);
     }
@@ -227,7 +226,7 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     IEnumerator TrackPointer()
     {
         // Without a GraphicRaycaster in the parents, the handle never follows the pointer.
-        if (ray != null)
+        if (raycaster != null)
         {
             while (Application.isPlaying)
             {
@@ -235,14 +234,14 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
                 {
                     Vector2 localPoint;
                     RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform,
-                        Input.mousePosition, ray.eventCamera, out localPoint);
+                        Input.mousePosition, raycaster.eventCamera, out localPoint);
                     // Mirrored horizontally to match the negated angle used when placing the
                     // handle.
                     localPoint.x = -localPoint.x;
                     var dist = Mathf.Sqrt(localPoint.x * localPoint.x + localPoint.y * localPoint.y);
                     if (dist > ignoreInTouchRadiusHandleOffset)
                     {
-                        var angle = Mathf.Atan2(localPoint.y, localPoint.x) * 57.29578f; // Rad2Deg
+                        var angle = Mathf.Atan2(localPoint.y, localPoint.x) * Mathf.Rad2Deg;
                         // Atan2 gives −180 to 180; this maps it to 0 to 360 before clamping to
                         // 10–250.
                         if (angle < 0)
@@ -259,16 +258,15 @@ public class UGUIArcSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
                         }
                         // Averages with the previous angle to smooth the motion. Moving from 30
                         // toward 130, the handle goes 80, then 105, then 117.5.
-                        angle = (tempAngle + angle) / 2;
-                        tempAngle = angle;
-                        handleButtonRtr.localPosition = new Vector3(Mathf.Cos(-angle / 57.29578f + 141.37167f) * circleRadius,
-                        Mathf.Sin(-angle / 57.29578f + 141.37167f) * circleRadius, 0);
+                        angle = (lastAngle + angle) / 2;
+                        lastAngle = angle;
+                        handleButtonRtr.localPosition = new Vector3(Mathf.Cos(-angle / Mathf.Rad2Deg + 141.37167f) * circleRadius,
+                        Mathf.Sin(-angle / Mathf.Rad2Deg + 141.37167f) * circleRadius, 0);
 
-                        float angleAmount = (secondAngle - firstAngle);
                         var value = (angle - firstAngle) / (secondAngle - firstAngle);
                         filledImage.fillAmount = value * secondAngle / 360;
                         //显示实际的值
-                        nowrealvalue = RealMaxValue * filledImage.fillAmount / rate;
+                        nowrealvalue = RealMaxValue * filledImage.fillAmount / maxFillAmount;
                         // degreeCallback fires every frame during a drag; exitCallback fires only
                         // on release or when a value is set.
                         if (degreeCallback != null)

@@ -15,9 +15,9 @@ public class UGUIToggle : Toggle
     /// Each call adds another listener without removing earlier ones. Clear removes all runtime
     /// listeners, but not those set in the Inspector.
     /// </summary>
-    public void SetChangeAction(UnityAction<bool> changaction)
+    public void SetChangeAction(UnityAction<bool> changeAction)
     {
-        OnChangeAction = changaction;
+        OnChangeAction = changeAction;
         this.onValueChanged.AddListener(OnChangeAction);
 
     }

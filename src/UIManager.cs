@@ -113,7 +113,7 @@ public class UIManager:SingletonMono<UIManager>
             ResourcesManager.I.Load(path, viewName, (object obj) =>
             {
                 GameObject go = obj as GameObject;
-                go = GameObject.Instantiate(go, rootTr) as GameObject;
+                go = GameObject.Instantiate(go, rootTr);
                 view = go.GetComponent<BaseView>();
 
                 if (controller != null && model != null)

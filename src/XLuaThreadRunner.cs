@@ -23,7 +23,7 @@ public class XLuaThreadRunner
             SingletonMono<XLuaManager>.I.Env.ErrorCallBack = errorCallback;
             // Only the first value returned by LoadLua is kept; if it is not a Coroutine, the
             // stored reference becomes null.
-            m_luaCoroutine = SingletonMono<XLuaManager>.I.LoadLua(lua, name, (LuaTable)null)[0] as Coroutine;
+            m_luaCoroutine = SingletonMono<XLuaManager>.I.LoadLua(lua, name, null)[0] as Coroutine;
         }
         catch (System.Exception e)
         {

@@ -4,7 +4,7 @@ using XLua;
 
 namespace XLua.CSObjectWrap
 {
-    // The wraps the register names that have no generated code: each registers its type from its public
+    // Wraps for the types the register names without generated code: each registers its type from its public
     // members by reflection (Utils.RegisterReflection), the same path as a type with no wrap at all.
     public class AppWrap { public static void __Register(IntPtr L) { Utils.RegisterReflection(L, typeof(App)); } }
     public class UnityEngineApplicationWrap { public static void __Register(IntPtr L) { Utils.RegisterReflection(L, typeof(UnityEngine.Application)); } }
